@@ -1,0 +1,130 @@
+using UnityEngine;
+
+/// <summary>
+/// Gives an obstacle a brief decaying side-to-side wobble, or knocks it away with physics.
+/// </summary>
+public class ObstacleCollisionReaction : MonoBehaviour 
+{
+	
+	public float wobbleIntensity = 4;
+	public float wobbleAmplitude = 0.75f;
+	public float wobbleSpeed;
+
+	float value;
+	bool shake;
+	bool moveDir;
+	float xOffset;
+	float amp;
+	float wobbleTime;
+	
+	void OnEnable()
+	{
+		// Pooled obstacles start still and kinematic, so a previous SmashAway does not carry over.
+		if(GetComponent<Rigidbody2D>() != null)
+		{
+			rigidbody2D.isKinematic = true;
+			rigidbody2D.velocity = new Vector2(0,0);
+			rigidbody2D.angularVelocity = 0;
+		}
+
+		shake = false;
+		moveDir = true;
+	}
+
+	void LateUpdate()
+	{
+		if(shake)
+		{
+			DoShake();
+			ModifyVal();
+		}
+
+
+	}
+
+	public void SmashAway(float impactposition, float force)
+	{
+		rigidbody2D.isKinematic = false;
+		collider2D.enabled = false;
+		// The force is divided by deltaTime so it acts as an impulse for this frame; the velocity
+		// is reset after the call.
+		rigidbody2D.AddForceAtPosition(Vector2.right * force /Time.deltaTime, new Vector2(transform.position.x, impactposition));
+		rigidbody2D.velocity = new Vector2(0,0);
+	}
+
+
+	public void Shake()
+	{
+		// Ignored while a shake is running, so repeated hits do not restart it or overwrite
+		// xOffset with a shifted position.
+		if(!shake)
+		{
+			wobbleSpeed = 5;
+			wobbleTime = 0.35f;
+			wobbleIntensity = 5;
+			wobbleAmplitude = 0.065f;
+			amp = 0.065f;
+			value = amp/2;
+			
+			xOffset = transform.localPosition.x;
+			
+			shake = true;
+			// The shake always ends after wobbleTime (0.35 s), however far the decay has gone.
+			Invoke("StopShake", wobbleTime);
+		
+		}
+	}
+
+	public void DisableCollider()
+	{
+		collider2D.enabled = false;
+	}
+
+	void DoShake()
+	{
+		transform.localPosition = new Vector2(value + xOffset, transform.localPosition.y);
+	}
+
+	void ModifyVal()
+	{
+		// Reverses direction at the current amplitude; speed and amplitude both shrink linearly
+		// over wobbleTime and are clamped at zero.
+		if(Mathf.Abs(value) >= amp)
+		{
+			moveDir = !moveDir;
+		}
+		if(moveDir)
+		{
+			value += wobbleSpeed * Time.deltaTime;
+			wobbleSpeed -= 0.5f * (Time.deltaTime/wobbleTime) * wobbleIntensity;
+			wobbleSpeed = Mathf.Max(0, wobbleSpeed);
+			
+			amp -= 0.5f * (Time.deltaTime/wobbleTime) * wobbleAmplitude;
+			amp = Mathf.Max(0, amp);
+
+		}
+		else
+		{
+
+			value -= wobbleSpeed * Time.deltaTime;
+			wobbleSpeed -= 0.5f * (Time.deltaTime/wobbleTime) * wobbleIntensity;
+			wobbleSpeed = Mathf.Max(0, wobbleSpeed);
+			
+			amp -= 0.5f * (Time.deltaTime/wobbleTime) * wobbleAmplitude;
+			amp = Mathf.Max(0, amp);
+
+
+		}
+
+	}
+
+	void StopShake()
+	{
+		shake = false;
+		wobbleSpeed = wobbleIntensity;
+		value = wobbleAmplitude/2;
+		amp = wobbleAmplitude;
+		moveDir = true;
+	}
+	
+}

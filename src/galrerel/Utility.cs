@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+
+namespace galrerel
+{
+public class Utility
+{
+  public static string GetStringProperty( string propertyName, Dictionary< string, string > data, string defaultValue )
+  {
+    string value = null;
+    // A missing key leaves value null; a stored null is treated the same way, so the default is
+    // returned.
+    if ( value == null ) data.TryGetValue( propertyName, out value );
+    if ( value == null ) value = defaultValue;
+    return value;
+  }
+
+  /// <summary>
+  /// Returns the default when the key is missing or the text cannot be converted, such as "abc" or
+  /// a value beyond the int range.
+  /// </summary>
+  public static int GetIntegerProperty( string propertyName, Dictionary< string, string > data, int defaultValue )
+  {
+    string protocolString = GetStringProperty( propertyName, data, null );
+    if ( protocolString == null ) return defaultValue;
+    int intValue = 0;
+    try {
+      intValue = Convert.ToInt32( protocolString );
+    }
+    catch ( Exception ) {
+      intValue = defaultValue;
+    }
+    return intValue;
+  }
+
+  public static float GetFloatProperty( string propertyName, Dictionary< string, string > data, float defaultValue )
+  {
+    string protocolString = GetStringProperty( propertyName, data, null );
+    if ( protocolString == null ) return defaultValue;
+    float floatValue = 0.0f;
+    try {
+      floatValue = Convert.ToSingle( protocolString );
+    }
+    catch ( Exception ) {
+      floatValue = defaultValue;
+    }
+    return floatValue;
+  }
+
+  /// <summary>
+  /// Convert.ToBoolean accepts "true" or "false" in any letter case; anything else gives the
+  /// default.
+  /// </summary>
+  public static bool GetBooleanProperty( string propertyName, Dictionary< string, string > data, bool defaultValue )
+  {
+    string protocolString = GetStringProperty( propertyName, data, null );
+    if ( protocolString == null ) return defaultValue;
+    bool boolValue = false;
+    try {
+      boolValue = Convert.ToBoolean( protocolString );
+    }
+    catch ( Exception ) {
+      boolValue = defaultValue;
+    }
+    return boolValue;
+  }
+}
+}
