@@ -1,0 +1,71 @@
+// Replacement for the NGUI kit's widgets and panels: anchors, colour, alpha, text and sprites are held for the
+// game to set and read; nothing is drawn.
+using UnityEngine;
+
+public abstract class UIRect : MonoBehaviour
+{
+	[System.Serializable]
+	public class AnchorPoint
+	{
+		public Transform target;
+		public float relative;
+		public int absolute;
+		public int absolute_wrapper;
+		public int absolute_secondary;
+
+		public AnchorPoint () { }
+		public AnchorPoint (float relative) { this.relative = relative; }
+	}
+
+	public AnchorPoint leftAnchor = new AnchorPoint ();
+	public AnchorPoint rightAnchor = new AnchorPoint (1f);
+	public AnchorPoint bottomAnchor = new AnchorPoint ();
+	public AnchorPoint topAnchor = new AnchorPoint (1f);
+
+	public abstract float alpha { get; set; }
+}
+
+public class UIWidget : UIRect
+{
+	[SerializeField] protected Color mColor = Color.white;
+
+	public Color color { get { return mColor; } set { mColor = value; } }
+	public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
+}
+
+public class UILabel : UIWidget
+{
+	[SerializeField] string mText = "";
+	public string text { get { return mText; } set { mText = value ?? ""; } }
+}
+
+public class UISprite : UIWidget
+{
+	[SerializeField] string mSpriteName;
+	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
+}
+
+public class UI2DSprite : UIWidget
+{
+	[SerializeField] Sprite mSprite;
+	public Sprite sprite2D { get { return mSprite; } set { mSprite = value; } }
+}
+
+/// <summary>A panel's alpha, and its clip region (centre and size) with the offset that scrolling adds.</summary>
+public class UIPanel : UIRect
+{
+	[SerializeField] float mAlpha = 1f;
+	public Vector4 baseClipRegion;
+	public Vector2 clipOffset;
+
+	public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01 (value); } }
+}
+
+public class UIFont : MonoBehaviour
+{
+	[SerializeField] UIFont mReplacement;
+	[SerializeField] Font mDynamicFont;
+
+	public UIFont replacement { get { return mReplacement; } set { mReplacement = value; } }
+	public Font dynamicFont { get { return mDynamicFont; } set { mDynamicFont = value; } }
+}
