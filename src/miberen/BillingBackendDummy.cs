@@ -12,7 +12,7 @@ public class BillingBackendDummy : BillingConnector
   {}
   public override bool Init()
   {
-    return true;
+    return base.Init();
   }
   public override void Dispose()
   {}

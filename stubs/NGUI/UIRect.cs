@@ -35,8 +35,17 @@ public class UIWidget : UIRect
 
 public class UILabel : UIWidget
 {
+	public enum Effect { None, Shadow, Outline, OutlineFat, OutlineShadow }
+
 	[SerializeField] string mText = "";
+	[SerializeField] Effect mEffectStyle = Effect.None;
+	[SerializeField] int mFontSize = 16;
+	[SerializeField] int mSpacingY;
+
 	public string text { get { return mText; } set { mText = value ?? ""; } }
+	public Effect effectStyle { get { return mEffectStyle; } set { mEffectStyle = value; } }
+	public int fontSize { get { return mFontSize; } set { mFontSize = value; } }
+	public int spacingY { get { return mSpacingY; } set { mSpacingY = value; } }
 }
 
 public class UISprite : UIWidget

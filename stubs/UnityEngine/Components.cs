@@ -89,6 +89,7 @@ namespace UnityEngine
 	{
 		public string text;
 		public Font font;
+		public int fontSize;
 	}
 
 	public struct AnimatorStateInfo
