@@ -94,5 +94,10 @@ public class GPIconController : MonoBehaviour
 
 	public void RefreshTargets()
 	{
+		// Each icon takes its target again, so its place and visibility follow the new input.
+		foreach ( GPIcon icon in GPIconDic.Values )
+		{
+			icon.SetTarget( icon.target as UISprite );
+		}
 	}
 }

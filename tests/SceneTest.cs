@@ -6,7 +6,22 @@ using Xunit;
 /// <summary>Each test starts on a fresh player and builds the objects its scene would hold.</summary>
 public abstract class SceneTest
 {
+	protected readonly string dataPath = System.IO.Path.Combine (System.IO.Path.GetTempPath (), System.Guid.NewGuid ().ToString ());
+
 	protected SceneTest () { Host.Reset (); }
+
+	/// <summary>Builds the start scene as Unity would hold it, with empty scenes to move to, and runs its first frame.</summary>
+	protected GameController StartGame ()
+	{
+		Host.SetPersistentDataPath (dataPath);
+		foreach (string scene in new[] { "Menu", "Game", "WorldMap", "MiniGame" })
+			Host.RegisterScene (scene, () => { });
+		GameObject go = new GameObject ("GameController");
+		go.AddComponent<InputController> ();
+		GameController game = go.AddComponent<GameController> ();
+		Host.Step ();
+		return game;
+	}
 
 	protected static GameObject Make (string name, GameObject parent = null)
 	{

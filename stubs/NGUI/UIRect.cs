@@ -28,8 +28,13 @@ public abstract class UIRect : MonoBehaviour
 public class UIWidget : UIRect
 {
 	[SerializeField] protected Color mColor = Color.white;
+	[SerializeField] protected int mWidth = 100;
+	[SerializeField] protected int mHeight = 100;
 
 	public Color color { get { return mColor; } set { mColor = value; } }
+	public int width { get { return mWidth; } set { mWidth = value; } }
+	public int height { get { return mHeight; } set { mHeight = value; } }
+	public Vector2 localSize { get { return new Vector2 (mWidth, mHeight); } }
 	public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
 }
 

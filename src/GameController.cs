@@ -1,0 +1,173 @@
+using System.Collections.Generic;
+using System.IO;
+using SaveGameData;
+using UnityEngine;
+
+/// <summary>
+/// The game's start, a component of the start scene that is kept across scene loads. It loads the save
+/// from the persistent data path (or begins a new one), the item database and the plug-in layer, switches
+/// the scenes and holds the player's progress; the save is written when the game is paused or quits.
+/// </summary>
+public class GameController : MonoBehaviour {
+
+	public enum Scenes { Menu, Game, WorldMap, MiniGame }
+
+	public static GameController Instance;
+
+	public Scenes sceneLoaded;
+	public Scenes lastScene;
+	public DBItem CurrentLevel;
+
+	private SaveDataContainer saveData;
+	private int playerGameCoins;
+	private Stack<string> trackedViews = new Stack<string>();
+
+	void Awake () {
+		if (Instance != null) {
+			Destroy(gameObject);
+			return;
+		}
+		Instance = this;
+		DontDestroyOnLoad(gameObject);
+		// A missing, unreadable or outdated save begins a new game.
+		if (File.Exists(SavePath()))
+			saveData = SaveDataContainer.Load(SavePath());
+		if (saveData == null || saveData.version < SaveDataContainer.saveGameVersion)
+			saveData = NewSave();
+		DB.Load();
+		galrerel.Plugins.Start();
+	}
+
+	void Start () {
+		LoadMenuRoom(true);
+	}
+
+	private static string SavePath () {
+		return Path.Combine(Application.persistentDataPath, "savegame.dat");
+	}
+
+	private static SaveDataContainer NewSave () {
+		SaveDataContainer save = new SaveDataContainer();
+		save.version = SaveDataContainer.saveGameVersion;
+		save.playerSaveData = new PlayerSaveData();
+		save.playerSaveData.distance = new List<DistanceClass>();
+		save.missionSaveData = new MissionSaveData();
+		save.hallOfFameSaveData = new HallOfFameSaveData();
+		save.achievementSaveData = new AchievementSaveData();
+		save.interstitialInformationData = new InterstitialInformation();
+		save.offerwallInformationData = new OfferwallInformation();
+		save.levelSaveData = new List<LevelSaveData>();
+		return save;
+	}
+
+	void OnApplicationPause (bool paused) {
+		if (paused)
+			Save();
+	}
+
+	void OnApplicationQuit () {
+		Save();
+	}
+
+	private void Save () {
+		Directory.CreateDirectory(Application.persistentDataPath);
+		saveData.Save(SavePath());
+	}
+
+	void OnLevelWasLoaded (int level) {
+		sceneLoaded = (Scenes)System.Enum.Parse(typeof(Scenes), Application.loadedLevelName);
+	}
+
+	private void LoadRoom (Scenes scene) {
+		lastScene = sceneLoaded;
+		Application.LoadLevel(scene.ToString());
+	}
+
+	public void LoadGameRoom () {
+		LoadRoom(Scenes.Game);
+	}
+
+	public void LoadWorldRoom () {
+		LoadRoom(Scenes.WorldMap);
+	}
+
+	/// <param name="firstStart">True when the start opens the menu for the first time.</param>
+	public void LoadMenuRoom (bool firstStart) {
+		LoadRoom(Scenes.Menu);
+	}
+
+	public void LoadMiniGameRoom () {
+		LoadRoom(Scenes.MiniGame);
+	}
+
+	public SaveDataContainer GetSaveDataContainer () {
+		return saveData;
+	}
+
+	/// <summary>All the player's coins, those of the current run included.</summary>
+	public int GetPlayerCoins () {
+		return saveData.playerSaveData.coins;
+	}
+
+	public int GetPlayerGameCoins () {
+		return playerGameCoins;
+	}
+
+	public void IncrementPlayerCoins (int amount) {
+		saveData.playerSaveData.coins += amount;
+		playerGameCoins += amount;
+	}
+
+	public void ResetPlayerGameCoins () {
+		playerGameCoins = 0;
+	}
+
+	public int GetHearts () {
+		return saveData.playerSaveData.hearts;
+	}
+
+	/// <summary>The current level's save data, added to the save the first time.</summary>
+	public LevelSaveData GetCurrentLevelData () {
+		LevelSaveData data = saveData.levelSaveData.Find(l => l.levelCode == CurrentLevel.code);
+		if (data == null) {
+			data = new LevelSaveData();
+			data.levelCode = CurrentLevel.code;
+			data.missions = new List<MissionSaveData.MissionSaveItem>();
+			saveData.levelSaveData.Add(data);
+		}
+		return data;
+	}
+
+	public bool IsEndlessLevel () {
+		return CurrentLevel != null && CurrentLevel.GetItemType().endlessLevel;
+	}
+
+	public int GetScaffoldType () {
+		return CurrentLevel.GetItemType().scaffoldVersion;
+	}
+
+	/// <summary>The best distance on a continent; -1 for the current level's continent.</summary>
+	public int GetPlayerHighscore (int continent) {
+		if (continent == -1)
+			continent = CurrentLevel.subcategory;
+		DistanceClass best = saveData.playerSaveData.distance.Find(d => d.continentID == continent);
+		return best == null ? 0 : best.distance;
+	}
+
+	public void TrackView (string view) {
+		trackedViews.Push(view);
+		galrerel.AnalyticsManager.Instance.TrackView(view);
+	}
+
+	/// <summary>Leaves the current view and tracks the one before it again.</summary>
+	public void PopTrackedView () {
+		if (trackedViews.Count > 0)
+			trackedViews.Pop();
+		if (trackedViews.Count > 0)
+			galrerel.AnalyticsManager.Instance.TrackView(trackedViews.Peek());
+	}
+
+	public void TrackEvent (string category, string action, string label) {
+		galrerel.AnalyticsManager.Instance.TrackEvent(category, action, label);
+	}
+}
