@@ -14,6 +14,7 @@ public static class Program
 
 		GameObject start = new GameObject ("GameController");
 		start.AddComponent<InputController> ();
+		start.AddComponent<AudioController> ();
 		start.AddComponent<GameController> ();
 		Host.Step ();
 		Show ();

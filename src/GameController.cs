@@ -12,11 +12,19 @@ public class GameController : MonoBehaviour {
 
 	public enum Scenes { Menu, Game, WorldMap, MiniGame }
 
+	/// <summary>The customization categories, by their subcategory in the database.</summary>
+	public enum ItemType { Faces = 0, Pants = 1, Hair = 2, Shirts = 3, Hats = 4 }
+
 	public static GameController Instance;
 
 	public Scenes sceneLoaded;
 	public Scenes lastScene;
 	public DBItem CurrentLevel;
+	public GameObject Player;
+	public bool miniGameCompleted;
+	/// <summary>The shield layers and power-ups the mini game hands to the next run.</summary>
+	public int miniGameLayers;
+	public List<StateSwitcher.PowerUps> miniGamePowerUps = new List<StateSwitcher.PowerUps>();
 
 	private SaveDataContainer saveData;
 	private int playerGameCoins;
@@ -51,6 +59,7 @@ public class GameController : MonoBehaviour {
 		save.version = SaveDataContainer.saveGameVersion;
 		save.playerSaveData = new PlayerSaveData();
 		save.playerSaveData.distance = new List<DistanceClass>();
+		save.playerSaveData.sound = new float[] { 1f, 1f };
 		save.missionSaveData = new MissionSaveData();
 		save.hallOfFameSaveData = new HallOfFameSaveData();
 		save.achievementSaveData = new AchievementSaveData();
@@ -76,6 +85,46 @@ public class GameController : MonoBehaviour {
 
 	void OnLevelWasLoaded (int level) {
 		sceneLoaded = (Scenes)System.Enum.Parse(typeof(Scenes), Application.loadedLevelName);
+		Player = GameObject.Find("Player");
+	}
+
+	public AudioController AudioController {
+		get { return AudioController.Instance; }
+	}
+
+	/// <summary>True once the player has started running.</summary>
+	public bool GetGameStarted () {
+		return Player != null && Player.GetComponent<PlayerControl_Stage>() != null && Player.GetComponent<PlayerControl_Stage>().running;
+	}
+
+	public void SetMiniGamePowerUps (int layers, bool magnet, bool doubleCoin) {
+		miniGameLayers = layers;
+		miniGamePowerUps.Clear();
+		if (magnet)
+			miniGamePowerUps.Add(StateSwitcher.PowerUps.Magnet);
+		if (doubleCoin)
+			miniGamePowerUps.Add(StateSwitcher.PowerUps.DoubleCoin);
+	}
+
+	/// <summary>The gender of the face the player wears (0 without one).</summary>
+	public int GetPlayerGender () {
+		int face = saveData.playerSaveData.customization[(int)ItemType.Faces];
+		DBItem item = Utilities.GetCustomizationDBItems(-1).Find(i => i.code == face);
+		return item == null ? 0 : item.GetItemType().gender;
+	}
+
+	/// <summary>A star for each completed mission of the levels.</summary>
+	public int GetStarCount () {
+		int stars = 0;
+		foreach (LevelSaveData level in saveData.levelSaveData)
+			if (level.missions != null)
+				stars += level.missions.FindAll(m => !m.priority.GetAvailability()).Count;
+		return stars;
+	}
+
+	/// <summary>Narrow screens (under 3:2) use the smaller menu.</summary>
+	public bool UseAdjustedMenu () {
+		return Camera.main != null && Camera.main.aspect < 1.5f;
 	}
 
 	private void LoadRoom (Scenes scene) {

@@ -6,7 +6,20 @@ using UnityEngine;
 /// </summary>
 public class InputController : MonoBehaviour {
 
+	public enum InputType { Touch, Gamepad, Remote }
+
 	public static int ActiveJoystickID { get; private set; } = -1;
+	/// <summary>A joystick whose name says it is a remote counts as the remote.</summary>
+	public static InputType currentInput;
+
+	/// <summary>The pointer pressed this frame, or with pointerOnly false also the jump key or the gamepad's first button.</summary>
+	public static bool JumpButtonDown (bool pointerOnly = false) {
+		return Input.GetMouseButtonDown(0) || !pointerOnly && (Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.JoystickButton0));
+	}
+
+	public static bool JumpButtonUp (bool pointerOnly = false) {
+		return Input.GetMouseButtonUp(0) || !pointerOnly && (Input.GetKeyUp(KeyCode.Space) || Input.GetKeyUp(KeyCode.JoystickButton0));
+	}
 
 	void Update () {
 		string[] names = Input.GetJoystickNames();
@@ -17,6 +30,7 @@ public class InputController : MonoBehaviour {
 		}
 		if (id != ActiveJoystickID) {
 			ActiveJoystickID = id;
+			currentInput = id == 0 ? InputType.Touch : names[id - 1].ToUpper().Contains("REMOTE") ? InputType.Remote : InputType.Gamepad;
 			if (GPIconController.Instance != null)
 				GPIconController.Instance.InputModeChanged();
 		}

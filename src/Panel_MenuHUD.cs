@@ -1,5 +1,4 @@
 using UnityEngine;
-using SDL;
 using galrerel;
 using System;
 

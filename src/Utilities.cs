@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -10,6 +11,16 @@ public static class Utilities
 	{
 		SystemLanguage language = Application.systemLanguage;
 		return language == SystemLanguage.Chinese || language == SystemLanguage.Japanese || language == SystemLanguage.Korean;
+	}
+
+	/// <summary>The customizable items of the database for the gender (-1: all of them).</summary>
+	public static List<DBItem> GetCustomizationDBItems(int gender)
+	{
+		List<DBItem> items = new List<DBItem>();
+		foreach (DBItem item in DB.instance.GetCategory(1).items)
+			if (item.type == DBItemType.Customizable && (gender == -1 || item.GetItemType().gender == gender))
+				items.Add(item);
+		return items;
 	}
 
 	public static bool isThaiLanguage()

@@ -18,6 +18,7 @@ public abstract class SceneTest
 			Host.RegisterScene (scene, () => { });
 		GameObject go = new GameObject ("GameController");
 		go.AddComponent<InputController> ();
+		go.AddComponent<AudioController> ();
 		GameController game = go.AddComponent<GameController> ();
 		Host.Step ();
 		return game;

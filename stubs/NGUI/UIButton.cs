@@ -16,6 +16,8 @@ public class UIButton : UIButtonColor
 {
 	public static bool buttonIsPressed;
 	public List<EventDelegate> onClick = new List<EventDelegate> ();
+	public string normalSprite;
+	public string pressedSprite;
 
 	void OnClick ()
 	{

@@ -23,6 +23,21 @@ public abstract class UIRect : MonoBehaviour
 	public AnchorPoint topAnchor = new AnchorPoint (1f);
 
 	public abstract float alpha { get; set; }
+
+	/// <summary>The rect of the nearest parent that has one.</summary>
+	public UIRect parent {
+		get {
+			for (Transform t = transform.parent; t != null; t = t.parent) {
+				UIRect rect = t.GetComponent<UIRect> ();
+				if (rect != null)
+					return rect;
+			}
+			return null;
+		}
+	}
+
+	/// <summary>Anchors are held, not computed, so there is nothing to update.</summary>
+	public void Update () { }
 }
 
 public class UIWidget : UIRect

@@ -27,6 +27,7 @@ namespace UnityEngine
 		public bool enabled = true;
 		public Material sharedMaterial = new Material ();
 		public string sortingLayerName = "Default";
+		public int sortingOrder;
 		internal bool visible;
 		bool ownMaterial;
 
@@ -117,7 +118,15 @@ namespace UnityEngine
 	}
 
 	public class Collider2D : Behaviour { }
+	public class Collider : Behaviour { }
+	public class BoxCollider : Collider { }
+	public class RenderTexture : Object { }
 	public class BoxCollider2D : Collider2D { }
+
+	public static class Screen
+	{
+		public static int width = 1280, height = 720;
+	}
 
 	/// <summary>An orthographic camera looking along z; the screen is the host's pixel size.</summary>
 	public class Camera : Behaviour
@@ -126,6 +135,12 @@ namespace UnityEngine
 		public float aspect = 16f / 9f;
 		public static Camera main {
 			get { return System.Array.Find (FindObjectsOfType<Camera> (), c => c.tag == "MainCamera"); }
+		}
+		/// <summary>Pixels of the host's screen, from the bottom left.</summary>
+		public Vector3 WorldToScreenPoint (Vector3 p)
+		{
+			Vector3 c = transform.position;
+			return new Vector3 (((p.x - c.x) / (2 * orthographicSize * aspect) + 0.5f) * Screen.width, ((p.y - c.y) / (2 * orthographicSize) + 0.5f) * Screen.height, p.z - c.z);
 		}
 		public Vector3 ViewportToWorldPoint (Vector3 p)
 		{

@@ -28,6 +28,15 @@ namespace UnityEngine
 			GameObject go = obj as GameObject ?? (obj as Component).gameObject;
 			go.transform.root.gameObject.keep = true;
 		}
+		public static Object[] FindObjectsOfType (Type type)
+		{
+			List<Object> found = new List<Object> ();
+			foreach (GameObject go in Host.all.ToArray ())
+				if (go.inScene && go.activeInHierarchy)
+					found.AddRange (go.components.FindAll (c => type.IsInstanceOfType (c)));
+			return found.ToArray ();
+		}
+
 		/// <summary>Active objects of the scene only, not assets.</summary>
 		public static T[] FindObjectsOfType<T> () where T : Object
 		{
@@ -65,6 +74,7 @@ namespace UnityEngine
 
 		public Transform transform { get { return (Transform)components [0]; } }
 		public GameObject gameObject { get { return this; } }
+		public Collider collider { get { return GetComponent<Collider> (); } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		internal bool inScene { get { return !destroyed && !transform.root.gameObject.asset; } }
@@ -158,6 +168,7 @@ namespace UnityEngine
 		// The Unity 4 shortcuts.
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D> (); } }
 		public Collider2D collider2D { get { return GetComponent<Collider2D> (); } }
+		public Collider collider { get { return GetComponent<Collider> (); } }
 		public Renderer renderer { get { return GetComponent<Renderer> (); } }
 		public Camera camera { get { return GetComponent<Camera> (); } }
 	}

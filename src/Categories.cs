@@ -1,0 +1,6 @@
+/// <summary>
+/// Categories of the item database.
+/// </summary>
+public enum Categories {
+	MINIGAME = 5
+}

@@ -1,0 +1,65 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of every panel: what happens when the PanelsController opens or closes it, its opening tweens, its
+/// colliders and where the gamepad selection goes when it comes back into the panel.
+/// </summary>
+public class Panel : MonoBehaviour {
+
+	public UITweener[] PanelOpeningTweens = new UITweener[0];
+	public Collider[] colliders = new Collider[0];
+
+	/// <summary>The element the gamepad selects when the selection comes back into this panel.</summary>
+	public GPSelectableElement lastChildElement;
+
+	protected virtual void SDLPanel_OnOpen () {
+	}
+
+	protected virtual void SDLPanel_OnClose () {
+		gameObject.SetActive(false);
+	}
+
+	internal void Opened () {
+		SDLPanel_OnOpen();
+	}
+
+	internal void Closed () {
+		SDLPanel_OnClose();
+	}
+
+	public virtual void Back () {
+		PanelsController.Instance.ClosePanel(this);
+	}
+
+	public void PlayTweens (UITweener[] tweens, bool forward) {
+		foreach (UITweener tween in tweens) {
+			tween.ResetToBeginning();
+			tween.Play(forward);
+		}
+	}
+
+	public void LoadCollider () {
+		colliders = GetComponentsInChildren<Collider>(true);
+	}
+
+	public virtual void SelectLastChildElement () {
+		if (lastChildElement != null)
+			PanelsController.Instance.GamepadController.Select(lastChildElement);
+	}
+
+	public virtual void GPSelectButtonFromPlayUp () {
+		SelectLastChildElement();
+	}
+
+	public virtual void GPSelectButtonFromPlayLeft () {
+		SelectLastChildElement();
+	}
+
+	public virtual void GPSelectButtonFromBackUp () {
+		SelectLastChildElement();
+	}
+
+	public virtual void GPSelectButtonFromBackRight () {
+		SelectLastChildElement();
+	}
+}

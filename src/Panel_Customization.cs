@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The customization shop: one category of items at a time in a grid the gamepad moves through. An item is
+/// buyable when the player can afford it and hasn't bought it (bought items are in the save's shoppedItems
+/// with status 1).
+/// </summary>
+public class Panel_Customization : Panel {
+
+	public GameController.ItemType category;
+	public int columns = 3;
+	public CustomizationItem selectedItem;
+
+	public int GetAmountOfBuyableItemsInCategory (GameController.ItemType type, int compareValue, bool ignorePrice) {
+		if (compareValue == -1)
+			compareValue = GameController.Instance.GetPlayerCoins();
+		List<ShoppedItemClass> shopped = GameController.Instance.GetSaveDataContainer().playerSaveData.shoppedItems;
+		int amount = 0;
+		foreach (DBItem item in Utilities.GetCustomizationDBItems(GameController.Instance.GetPlayerGender())) {
+			if (item.subcategory != (int)type || shopped.Exists(s => s.code == item.code && s.status == 1))
+				continue;
+			if (ignorePrice || item.GetItemType().price <= compareValue)
+				amount++;
+		}
+		return amount;
+	}
+
+	public int GetAmountOfBuyableItems (int compareValue) {
+		int amount = 0;
+		foreach (GameController.ItemType type in System.Enum.GetValues(typeof(GameController.ItemType)))
+			amount += GetAmountOfBuyableItemsInCategory(type, compareValue, false);
+		return amount;
+	}
+
+	public void Button_Left () {
+		int count = System.Enum.GetValues(typeof(GameController.ItemType)).Length;
+		category = (GameController.ItemType)(((int)category + count - 1) % count);
+	}
+
+	public void Button_Right () {
+		int count = System.Enum.GetValues(typeof(GameController.ItemType)).Length;
+		category = (GameController.ItemType)(((int)category + 1) % count);
+	}
+
+	public void SelectGridItemNeighbour_Up () {
+		SelectGridItem(-columns);
+	}
+
+	public void SelectGridItemNeighbour_Down () {
+		SelectGridItem(columns);
+	}
+
+	public void SelectGridItemNeighbour_Left () {
+		SelectGridItem(-1);
+	}
+
+	public void SelectGridItemNeighbour_Right () {
+		SelectGridItem(1);
+	}
+
+	// Moves the gamepad selection by the offset among the grid's items, in their order.
+	private void SelectGridItem (int offset) {
+		List<GPSelectableElement> grid = new List<GPSelectableElement>(GetComponentsInChildren<GPSelectableElement>());
+		grid.RemoveAll(e => e.GetComponent<CustomizationItem>() == null);
+		int index = grid.IndexOf(PanelsController.Instance.GamepadController.lastSelectedElement) + offset;
+		if (index >= 0 && index < grid.Count)
+			PanelsController.Instance.GamepadController.Select(grid[index]);
+	}
+
+	/// <summary>Selects the item under the gamepad selection; a bought item is put on.</summary>
+	public void Button_SelectItem () {
+		GPSelectableElement element = PanelsController.Instance.GamepadController.lastSelectedElement;
+		selectedItem = element == null ? null : element.GetComponent<CustomizationItem>();
+		if (selectedItem == null)
+			return;
+		PlayerSaveData player = GameController.Instance.GetSaveDataContainer().playerSaveData;
+		if (player.shoppedItems.Exists(s => s.code == selectedItem.itemCode && s.status == 1))
+			player.customization[selectedItem.subcategory] = selectedItem.itemCode;
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// The player on the stage before the run.
+/// </summary>
+public class PlayerControl_Stage : MonoBehaviour {
+
+	public bool running;
+
+	public void StartRunning () {
+		running = true;
+	}
+}
