@@ -70,7 +70,7 @@ public class DataTests : SceneTest
 		Assert.Null (SpriteLoader.GetSprite ("Customization", "spr_Hair09"));
 		Assert.Contains ("Key Not Found: spr_Hair09", Host.log);
 
-		DBItem item = DB.Load ().GetCategory (1).items [0];
+		DBItem item = DB.Load ().GetCategory (1).items.Find (i => i.code == 1201);
 		Assert.Null (SpriteLoader.GetSprite (item));
 		Assert.Contains ("Item Hair01 SpritePage equals zero", Host.log);
 		item.GetItemType ().spritePage = "Customization";

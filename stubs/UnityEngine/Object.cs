@@ -95,6 +95,7 @@ namespace UnityEngine
 					AddComponent (req.m_Type0);
 			Component c = (Component)Activator.CreateInstance (type, true);
 			c.go = this;
+			Host.InitSerialized (c);
 			components.Add (c);
 			if (inScene && activeInHierarchy)
 				Host.Wake (c);
