@@ -206,4 +206,161 @@ public class MenuTests : SceneTest
 		hud.Button_Backstage ();
 		Assert.Equal (GameController.Scenes.Menu, game.sceneLoaded);
 	}
+
+	ShowBuyableCount Counter (ShowBuyableCount.Source source, bool hideIfZero)
+	{
+		GameObject go = Make (source.ToString ());
+		go.SetActive (false);
+		Make ("Label", go).AddComponent<UILabel> ();
+		go.AddComponent<UISprite> ();
+		go.AddComponent<TweenScale> ();
+		ShowBuyableCount counter = go.AddComponent<ShowBuyableCount> ();
+		Host.Set (counter, "source", source);
+		Host.Set (counter, "HideIfZero", hideIfZero);
+		go.SetActive (true);
+		return counter;
+	}
+
+	[Fact]
+	public void BuyableCountersCountTheirSource ()
+	{
+		BuildMenu (GameController.Scenes.Menu);
+		game.IncrementPlayerCoins (120);
+		panels.Upgrade.upgradePrices = new[] { 100, 200 };
+		game.GetSaveDataContainer ().playerSaveData.shoppedItems.Add (new ShoppedItemClass (1001, 1));
+		ShowBuyableCount[] counters = {
+			Counter (ShowBuyableCount.Source.CustHats, false), Counter (ShowBuyableCount.Source.CustFaces, false), Counter (ShowBuyableCount.Source.Customization, false),
+			Counter (ShowBuyableCount.Source.Upgrades, false), Counter (ShowBuyableCount.Source.Backstage, false), Counter (ShowBuyableCount.Source.CustHair, true) };
+		Host.Step ();
+		Assert.Equal (new[] { "1", "0", "1", "1", "2", "0" }, System.Array.ConvertAll (counters, c => c.transform.Find ("Label").GetComponent<UILabel> ().text));
+		Assert.False (counters [5].gameObject.activeSelf);
+		Assert.True (counters [0].IsTweening ());
+
+		counters [0].AllowTween (false);
+		Assert.False (counters [0].GetComponent<TweenScale> ().enabled);
+		Assert.Equal ("spr_NewsCounterPressed02", counters [0].GetComponent<UISprite> ().spriteName);
+		counters [0].AllowTween (true);
+		Assert.True (counters [0].GetComponent<TweenScale> ().enabled);
+		Assert.Equal ("spr_NewsCounter02", counters [0].GetComponent<UISprite> ().spriteName);
+	}
+
+	[Fact]
+	public void TapToStartPlays ()
+	{
+		BuildMenu (GameController.Scenes.Menu);
+		Make ("MainMenu_Normal").AddComponent<Panel_IngameMenu> ();
+		Make ("Tap").AddComponent<TapToStart> ().SendMessage ("OnClick");
+		Assert.Equal (GameController.Scenes.Game, game.sceneLoaded);
+	}
+
+	GPSelectableElement Element (string name, GameObject parent = null)
+	{
+		return Make (name, parent).AddComponent<GPSelectableElement> ();
+	}
+
+	[Fact]
+	public void GamepadSelectionMovesBetweenElements ()
+	{
+		BuildMenu (GameController.Scenes.Menu);
+		GamepadController pad = panels.GamepadController;
+		Panel_Customization shop = panels.Customization;
+		GPSelectableElement a = Element ("A"), b = Element ("B"), level = Element ("Level");
+		level.gameObject.AddComponent<WorldMapLevel> ();
+		Make ("GC_Highlight", level.gameObject).AddComponent<TweenColor> ();
+		a.RIGHT = b;
+		b.LEFT = level;
+		a.NotifyOnGamepadRIGHT = new EventDelegate (shop, "Button_Right");
+		a.NotifyOnGamepadLeave = new EventDelegate (shop, "Button_Right");
+		pad.Select (a);
+		pad.Select (a);
+		Assert.Equal (1, Plays ("ButtonClick"));
+		pad.Move (GPSelectableElement.Neighbour.Right);
+		Assert.True (b.IsSelected () && !a.IsSelected ());
+		Assert.Equal (GameController.ItemType.Hair, shop.category);
+		pad.Move (GPSelectableElement.Neighbour.Left);
+		Assert.True (level.IsSelected ());
+		Assert.True (level.transform.Find ("GC_Highlight").gameObject.activeSelf);
+		pad.Select (b);
+		Assert.False (level.transform.Find ("GC_Highlight").gameObject.activeSelf);
+		Host.Set (level.GetComponent<WorldMapLevel> (), "disabled", true);
+		Assert.Null (b.GetNeighbour (GPSelectableElement.Neighbour.Left));
+
+		UIButton button = b.gameObject.AddComponent<UIButton> ();
+		button.onClick.Add (new EventDelegate (shop, "Button_Left"));
+		b.GPOnPress (true);
+		Assert.Equal (UIButtonColor.State.Pressed, button.state);
+		pad.Click ();
+		Assert.Equal (GameController.ItemType.Pants, shop.category);
+		Assert.Equal (UIButtonColor.State.Normal, button.state);
+		WorldMapButton map = level.gameObject.AddComponent<WorldMapButton> ();
+		map.onClick = new EventDelegate (shop, "Button_Right");
+		level.GPOnClick ();
+		Assert.Equal (GameController.ItemType.Hair, shop.category);
+
+		UIScrollView view = Make ("View").AddComponent<UIScrollView> ();
+		view.gameObject.AddComponent<UICenterOnChild> ();
+		GPSelectableElement far = Element ("Far", view.gameObject);
+		far.transform.localPosition = new Vector3 (0, 300, 0);
+		Host.Set (far, "ScrollView", view);
+		pad.Select (far);
+		Assert.Equal (-300f, view.GetComponent<SpringPanel> ().target.y);
+
+		panels.OpenPanel (shop);
+		GPSelectableElement[] grid = new GPSelectableElement[4];
+		for (int i = 0; i < 4; i++) {
+			grid [i] = Element ("Item" + i, shop.gameObject);
+			grid [i].gameObject.AddComponent<CustomizationItem> ().itemCode = 1001 + i;
+			grid [i].gameObject.AddComponent<CustomizationIemGPConfigurator> ();
+		}
+		pad.Select (grid [0]);
+		pad.Move (GPSelectableElement.Neighbour.Right);
+		Assert.Same (grid [1], pad.lastSelectedElement);
+		pad.Move (GPSelectableElement.Neighbour.Down);
+		Assert.Same (grid [1], pad.lastSelectedElement);
+		pad.Move (GPSelectableElement.Neighbour.Left);
+		pad.Move (GPSelectableElement.Neighbour.Down);
+		Assert.Same (grid [3], pad.lastSelectedElement);
+		game.GetSaveDataContainer ().playerSaveData.shoppedItems.Add (new ShoppedItemClass (1004, 1));
+		pad.Click ();
+		Assert.Equal (1004, shop.selectedItem.itemCode);
+		Assert.Equal (1004, game.GetSaveDataContainer ().playerSaveData.customization [0]);
+	}
+
+	[Fact]
+	public void SwipeTurnsTheShopsPages ()
+	{
+		BuildMenu (GameController.Scenes.Menu);
+		Make ("UI Camera").AddComponent<Camera> ().gameObject.AddComponent<UICamera> ();
+		GameObject arrows = Make ("Arrows");
+		Make ("Button_ArrowLeft", arrows).transform.position = new Vector3 (-2, 1, 0);
+		GameObject go = Make ("Swipe", arrows);
+		go.SetActive (false);
+		SwipeDetect swipe = go.AddComponent<SwipeDetect> ();
+		Host.Set (swipe, "panel", panels.Customization);
+		go.SetActive (true);
+		swipe.PanelActive = true;
+		Host.Step ();
+
+		System.Action<float, float, bool> drag = (from, to, cancel) => {
+			Host.SetMousePosition (new Vector3 (from, 300, 0));
+			Host.SetMouseButton (true);
+			Host.Step ();
+			if (cancel)
+				swipe.CancelSwipe ();
+			Host.SetMousePosition (new Vector3 (to, 310, 0));
+			Host.SetMouseButton (false);
+			Host.Step ();
+		};
+		drag (600, 700, false);
+		Assert.Equal (GameController.ItemType.Hats, panels.Customization.category);
+		drag (700, 600, false);
+		drag (700, 600, false);
+		Assert.Equal (GameController.ItemType.Pants, panels.Customization.category);
+		drag (400, 500, false);
+		drag (600, 640, false);
+		Assert.Equal (GameController.ItemType.Pants, panels.Customization.category);
+		drag (600, 700, true);
+		Assert.Equal (GameController.ItemType.Pants, panels.Customization.category);
+		Assert.False (swipe.PanelActive);
+	}
 }
