@@ -15,6 +15,7 @@ public static class Program
 		GameObject start = new GameObject ("GameController");
 		start.AddComponent<InputController> ();
 		start.AddComponent<AudioController> ();
+		start.AddComponent<MissionController> ();
 		start.AddComponent<GameController> ();
 		Host.Step ();
 		Show ();

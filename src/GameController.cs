@@ -12,6 +12,8 @@ public class GameController : MonoBehaviour {
 
 	public enum Scenes { Menu, Game, WorldMap, MiniGame }
 
+	public enum GameState { Menu, Game, GameOver }
+
 	/// <summary>The customization categories, by their subcategory in the database.</summary>
 	public enum ItemType { Faces = 0, Pants = 1, Hair = 2, Shirts = 3, Hats = 4 }
 
@@ -27,6 +29,7 @@ public class GameController : MonoBehaviour {
 	public List<StateSwitcher.PowerUps> miniGamePowerUps = new List<StateSwitcher.PowerUps>();
 
 	private SaveDataContainer saveData;
+	private GameState state;
 	private int playerGameCoins;
 	private Stack<string> trackedViews = new Stack<string>();
 
@@ -90,6 +93,39 @@ public class GameController : MonoBehaviour {
 
 	public AudioController AudioController {
 		get { return AudioController.Instance; }
+	}
+
+	public GameState State () {
+		return state;
+	}
+
+	/// <summary>The run starts: the level's missions go to the MissionController, the endless ones set up the first time.</summary>
+	public void StartRun () {
+		state = GameState.Game;
+		if (CurrentLevel == null)
+			return;
+		DBItemTypeBase level = CurrentLevel.GetItemType();
+		if (IsEndlessLevel()) {
+			LevelSaveData data = GetCurrentLevelData();
+			if (data.missions.Count == 0) {
+				data.missions.AddRange(new MissionSaveData.MissionSaveItem[level.endlessLevelMissions.Length]);
+				MissionController.instance.SetupFirstEndlessMissions(level.endlessLevelMissions, ref data);
+			}
+			MissionController.instance.InitEndlessMissions(level.endlessLevelMissions);
+		} else
+			MissionController.instance.InitMissions(level.levelMissions);
+	}
+
+	/// <summary>The run ends: the missions are saved, and a story level's completed ones recorded.</summary>
+	public void EndRun () {
+		state = GameState.GameOver;
+		if (CurrentLevel == null)
+			return;
+		MissionController.instance.GameEnded();
+		if (!IsEndlessLevel())
+			foreach (Mission mission in MissionController.instance.GetActiveMissions())
+				if (mission != null && mission.IsComplete() && !MissionController.instance.MissionCompleted(mission.GetID()))
+					MissionController.instance.MarkAsCompleted(mission.GetID());
 	}
 
 	/// <summary>True once the player has started running.</summary>
@@ -182,6 +218,16 @@ public class GameController : MonoBehaviour {
 			data = new LevelSaveData();
 			data.levelCode = CurrentLevel.code;
 			data.missions = new List<MissionSaveData.MissionSaveItem>();
+			// A story level keeps a save item for each of its missions.
+			if (!IsEndlessLevel() && CurrentLevel.GetItemType().levelMissions != null) {
+				foreach (DBLevelMissions mission in CurrentLevel.GetItemType().levelMissions) {
+					MissionSaveData.MissionSaveItem item = new MissionSaveData.MissionSaveItem();
+					item.priority = new MissionsInternal.MissionPriority(mission.missionID, mission.prioritySteps);
+					item.priority.availability = true;
+					item.progression = new List<object>();
+					data.missions.Add(item);
+				}
+			}
 			saveData.levelSaveData.Add(data);
 		}
 		return data;

@@ -9,5 +9,6 @@ public class PlayerControl_Stage : MonoBehaviour {
 
 	public void StartRunning () {
 		running = true;
+		GameController.Instance.StartRun();
 	}
 }

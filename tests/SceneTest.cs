@@ -19,6 +19,7 @@ public abstract class SceneTest
 		GameObject go = new GameObject ("GameController");
 		go.AddComponent<InputController> ();
 		go.AddComponent<AudioController> ();
+		go.AddComponent<MissionController> ();
 		GameController game = go.AddComponent<GameController> ();
 		Host.Step ();
 		return game;
