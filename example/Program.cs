@@ -16,6 +16,8 @@ public static class Program
 		start.AddComponent<InputController> ();
 		start.AddComponent<AudioController> ();
 		start.AddComponent<MissionController> ();
+		start.AddComponent<ScrollController> ();
+		start.AddComponent<AssetLoaderSDL> ();
 		start.AddComponent<GameController> ();
 		Host.Step ();
 		Show ();

@@ -22,7 +22,7 @@ public class GameController : MonoBehaviour {
 	public Scenes sceneLoaded;
 	public Scenes lastScene;
 	public DBItem CurrentLevel;
-	public GameObject Player;
+	private GameObject player;
 	public bool miniGameCompleted;
 	/// <summary>The shield layers and power-ups the mini game hands to the next run.</summary>
 	public int miniGameLayers;
@@ -88,7 +88,31 @@ public class GameController : MonoBehaviour {
 
 	void OnLevelWasLoaded (int level) {
 		sceneLoaded = (Scenes)System.Enum.Parse(typeof(Scenes), Application.loadedLevelName);
-		Player = GameObject.Find("Player");
+		player = null;
+	}
+
+	/// <summary>The scene's "Player", found when first asked.</summary>
+	public GameObject Player {
+		get {
+			if (player == null)
+				player = GameObject.Find("Player");
+			return player;
+		}
+	}
+
+	public StateSwitcher stateSwitcher {
+		get { return Player.GetComponent<StateSwitcher>(); }
+	}
+
+	public ScrollController ScrollController {
+		get { return GetComponent<ScrollController>(); }
+	}
+
+	public HeightColliders HeightCollider {
+		get {
+			HeightColliders[] found = FindObjectsOfType<HeightColliders>();
+			return found.Length > 0 ? found[0] : null;
+		}
 	}
 
 	public AudioController AudioController {
@@ -105,6 +129,7 @@ public class GameController : MonoBehaviour {
 		if (CurrentLevel == null)
 			return;
 		DBItemTypeBase level = CurrentLevel.GetItemType();
+		ScrollController.SetScrollSpeed(level.scrollSpeed, false, true);
 		if (IsEndlessLevel()) {
 			LevelSaveData data = GetCurrentLevelData();
 			if (data.missions.Count == 0) {

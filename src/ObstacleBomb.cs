@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using XMLHandling;
-using ObstacleSettings;
 
 /// <summary>
 /// Script handling bomb obstacle functionality, such as spinning, falling down and exploding

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using XMLHandling;
-using ObstacleSettings;
 
 /// <summary>
 /// Warning sign that moves with the scroll while detached and is removed by a shockwave.

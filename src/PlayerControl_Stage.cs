@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The player on the stage before the run.
 /// </summary>
-public class PlayerControl_Stage : MonoBehaviour {
+public class PlayerControl_Stage : PlayerControl {
 
 	public bool running;
 

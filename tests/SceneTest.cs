@@ -20,6 +20,8 @@ public abstract class SceneTest
 		go.AddComponent<InputController> ();
 		go.AddComponent<AudioController> ();
 		go.AddComponent<MissionController> ();
+		go.AddComponent<ScrollController> ();
+		go.AddComponent<AssetLoaderSDL> ();
 		GameController game = go.AddComponent<GameController> ();
 		Host.Step ();
 		return game;

@@ -62,6 +62,20 @@ namespace UnityEngine
 	{
 		public Vector2[] uv = new Vector2[0];
 		public Color[] colors = new Color[0];
+		public Vector3[] vertices = new Vector3[0];
+		public Bounds bounds;
+
+		public void RecalculateBounds ()
+		{
+			if (vertices.Length == 0)
+				return;
+			Vector3 min = vertices [0], max = vertices [0];
+			foreach (Vector3 v in vertices) {
+				min = new Vector3 (Mathf.Min (min.x, v.x), Mathf.Min (min.y, v.y), Mathf.Min (min.z, v.z));
+				max = new Vector3 (Mathf.Max (max.x, v.x), Mathf.Max (max.y, v.y), Mathf.Max (max.z, v.z));
+			}
+			bounds = new Bounds ((min + max) / 2, max - min);
+		}
 	}
 
 	public class MeshFilter : Component
@@ -73,7 +87,7 @@ namespace UnityEngine
 		public Mesh mesh {
 			get {
 				if (!ownMesh) {
-					sharedMesh = new Mesh { name = sharedMesh.name, uv = (Vector2[])sharedMesh.uv.Clone (), colors = (Color[])sharedMesh.colors.Clone () };
+					sharedMesh = new Mesh { name = sharedMesh.name, uv = (Vector2[])sharedMesh.uv.Clone (), colors = (Color[])sharedMesh.colors.Clone (), vertices = (Vector3[])sharedMesh.vertices.Clone () };
 					ownMesh = true;
 				}
 				return sharedMesh;
@@ -113,6 +127,7 @@ namespace UnityEngine
 		public bool isKinematic;
 		public Vector2 velocity;
 		public float angularVelocity;
+		public float gravityScale = 1f;
 		public Vector2 force;
 		public void AddForceAtPosition (Vector2 force, Vector2 position) { this.force += force; }
 	}
@@ -121,7 +136,24 @@ namespace UnityEngine
 	public class Collider : Behaviour { }
 	public class BoxCollider : Collider { }
 	public class RenderTexture : Object { }
-	public class BoxCollider2D : Collider2D { }
+	public class BoxCollider2D : Collider2D
+	{
+		public Vector2 size = Vector2.one;
+		public Vector2 center;
+	}
+	public class CircleCollider2D : Collider2D { }
+
+	public class AudioClip : Object { }
+
+	/// <summary>Keeps what it played.</summary>
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public bool isPlaying;
+		public readonly List<AudioClip> played = new List<AudioClip> ();
+		public void PlayOneShot (AudioClip clip) { played.Add (clip); }
+		public void Stop () { isPlaying = false; }
+	}
 
 	public static class Screen
 	{

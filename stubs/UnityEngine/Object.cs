@@ -158,6 +158,7 @@ namespace UnityEngine
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
+		public bool CompareTag (string tag) { return go.tag == tag; }
 
 		public Component GetComponent (Type type) { return go.GetComponent (type); }
 		public T GetComponent<T> () { return go.GetComponent<T> (); }

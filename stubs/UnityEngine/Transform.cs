@@ -4,6 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	public enum Space { World, Self }
+
 	public class Transform : Component, IEnumerable
 	{
 		Transform parentTransform;
@@ -80,6 +82,10 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler (value); } }
 		public void Rotate (Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler (eulerAngles); }
+		public void Translate (Vector3 translation, Space relativeTo = Space.Self)
+		{
+			position += relativeTo == Space.World ? translation : rotation * translation;
+		}
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 	}

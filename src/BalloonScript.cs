@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// A balloon that holds a shark up.
+/// </summary>
+public class BalloonScript : MonoBehaviour {
+}
