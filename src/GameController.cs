@@ -130,6 +130,9 @@ public class GameController : MonoBehaviour {
 			return;
 		DBItemTypeBase level = CurrentLevel.GetItemType();
 		ScrollController.SetScrollSpeed(level.scrollSpeed, false, true);
+		// The run starts on the ground, with the height collider on.
+		if (HeightCollider != null)
+			HeightCollider.SetColliderActive(true);
 		if (IsEndlessLevel()) {
 			LevelSaveData data = GetCurrentLevelData();
 			if (data.missions.Count == 0) {

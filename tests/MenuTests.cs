@@ -17,9 +17,7 @@ public class MenuTests : SceneTest
 			game.LoadGameRoom ();
 		else if (game.sceneLoaded != scene)
 			game.LoadMenuRoom (false);
-		MasterAudio audio = Make ("MasterAudio").AddComponent<MasterAudio> ();
-		foreach (string clip in new[] { "ButtonClick", "CoinCollect", "Heartbeat" })
-			Make ("Variation", Make (clip, audio.gameObject)).AddComponent<SoundGroupVariation> ().transform.parent.gameObject.AddComponent<MasterAudioGroup> ();
+		Sounds ("ButtonClick", "CoinCollect", "Heartbeat");
 		panels = Make ("Panels").AddComponent<PanelsController> ();
 		foreach (FieldInfo f in typeof(PanelsController).GetFields ())
 			if (typeof(Panel).IsAssignableFrom (f.FieldType)) {
@@ -63,8 +61,6 @@ public class MenuTests : SceneTest
 			Host.Set (hud, field, part);
 		return part;
 	}
-
-	int Plays (string clip) { return MasterAudio.Instance.transform.Find (clip).GetComponentInChildren<SoundGroupVariation> ().plays; }
 
 	UILabel CoinLabel { get { return hud.coinCounterLabel; } }
 

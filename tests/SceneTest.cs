@@ -35,6 +35,17 @@ public abstract class SceneTest
 		return go;
 	}
 
+	/// <summary>The Master Audio object with a sound group, with one variation, for each name.</summary>
+	protected static void Sounds (params string[] groups)
+	{
+		GameObject audio = Make ("MasterAudio");
+		audio.AddComponent<MasterAudio> ();
+		foreach (string group in groups)
+			Make ("Variation", Make (group, audio)).AddComponent<SoundGroupVariation> ().transform.parent.gameObject.AddComponent<MasterAudioGroup> ();
+	}
+
+	protected static int Plays (string group) { return MasterAudio.Instance.transform.Find (group).GetComponentInChildren<SoundGroupVariation> ().plays; }
+
 	protected static void Near (float[] expected, params float[] actual)
 	{
 		Assert.Equal (expected.Length, actual.Length);
