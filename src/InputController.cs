@@ -12,9 +12,16 @@ public class InputController : MonoBehaviour {
 	/// <summary>A joystick whose name says it is a remote counts as the remote.</summary>
 	public static InputType currentInput;
 
-	/// <summary>The pointer pressed this frame, or with pointerOnly false also the jump key or the gamepad's first button.</summary>
+	private static int pressHandledFrame = -1;
+
+	/// <summary>The pointer pressed this frame, or with pointerOnly false also the jump key or the gamepad's
+	/// first button. A press is handled once: later asks in the same frame get false.</summary>
 	public static bool JumpButtonDown (bool pointerOnly = false) {
-		return Input.GetMouseButtonDown(0) || !pointerOnly && (Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.JoystickButton0));
+		bool down = Input.GetMouseButtonDown(0) || !pointerOnly && (Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown(KeyCode.JoystickButton0));
+		if (!down || pressHandledFrame == Time.frameCount)
+			return false;
+		pressHandledFrame = Time.frameCount;
+		return true;
 	}
 
 	public static bool JumpButtonUp (bool pointerOnly = false) {
