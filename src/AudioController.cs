@@ -42,6 +42,14 @@ public class AudioController : MonoBehaviour {
 		PlaySound(clip, 1f, delay);
 	}
 
+	public void FadeSound (SoundClip clip, float volume, float time) {
+		MasterAudio.FadeSoundGroupToVolume(AudioHelper.GetSound(clip), volume, time);
+	}
+
+	public void SetSoundClipVolume (SoundClip clip, float volume) {
+		MasterAudio.FadeSoundGroupToVolume(AudioHelper.GetSound(clip), volume, 0f);
+	}
+
 	public void PauseSound (SoundClip clip) {
 		MasterAudio.PauseSoundGroup(AudioHelper.GetSound(clip));
 	}

@@ -12,7 +12,7 @@ public class DataTests : SceneTest
 		DB db = DB.Load ();
 		Assert.Same (db, DB.instance);
 		List<DBItem> levels = db.GetCategory (4).getItemsFromSubCategory (0);
-		Assert.Equal (new[] { 3001, 3002, 3101 }, levels.ConvertAll (l => l.code));
+		Assert.Equal (new[] { 3001, 3002, 3101, 3003 }, levels.ConvertAll (l => l.code));
 		DBItem level = levels.Find (l => l.code == 3002);
 		Assert.Same (level.levelType, level.GetItemType ());
 		Assert.Equal (8f, level.GetItemType ().scrollSpeed);
