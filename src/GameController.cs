@@ -131,8 +131,9 @@ public class GameController : MonoBehaviour {
 		DBItemTypeBase level = CurrentLevel.GetItemType();
 		ScrollController.SetScrollSpeed(level.scrollSpeed, false, true);
 		// The run starts on the ground, with the height collider on.
-		if (HeightCollider != null)
-			HeightCollider.SetColliderActive(true);
+		HeightColliders height = HeightCollider;
+		if (height != null)
+			height.SetColliderActive(true);
 		if (IsEndlessLevel()) {
 			LevelSaveData data = GetCurrentLevelData();
 			if (data.missions.Count == 0) {
@@ -158,7 +159,8 @@ public class GameController : MonoBehaviour {
 
 	/// <summary>True once the player has started running.</summary>
 	public bool GetGameStarted () {
-		return Player != null && Player.GetComponent<PlayerControl_Stage>() != null && Player.GetComponent<PlayerControl_Stage>().running;
+		PlayerControl_Stage stage = Player != null ? Player.GetComponent<PlayerControl_Stage>() : null;
+		return stage != null && stage.running;
 	}
 
 	public void SetMiniGamePowerUps (int layers, bool magnet, bool doubleCoin) {

@@ -1,23 +1,30 @@
 /// <summary>
-/// What the game tells the hall of fame; each kind counts in its row of the save's hall of fame.
+/// What the game tells the hall of fame; each kind counts its target in its row of the save's hall of fame.
 /// </summary>
 public abstract class HOFInfo {
 
-	internal abstract void Count (HallOfFameSaveData data);
+	private int target;
+
+	protected HOFInfo (int target) {
+		this.target = target;
+	}
+
+	protected abstract int[] Row (HallOfFameSaveData data);
+
+	internal void Count (HallOfFameSaveData data) {
+		Row(data)[target]++;
+	}
 
 	/// <summary>An obstacle the player got past.</summary>
 	public class HOFDodgedInfo : HOFInfo {
 
 		public enum Target { Bomb, Shark }
 
-		private Target target;
-
-		public HOFDodgedInfo (Target target) {
-			this.target = target;
+		public HOFDodgedInfo (Target target) : base((int)target) {
 		}
 
-		internal override void Count (HallOfFameSaveData data) {
-			data.dodged[(int)target]++;
+		protected override int[] Row (HallOfFameSaveData data) {
+			return data.dodged;
 		}
 	}
 
@@ -25,14 +32,11 @@ public abstract class HOFInfo {
 
 		public enum Target { Plays, StringBreak }
 
-		private Target target;
-
-		public HOFMiniGameInfo (Target target) {
-			this.target = target;
+		public HOFMiniGameInfo (Target target) : base((int)target) {
 		}
 
-		internal override void Count (HallOfFameSaveData data) {
-			data.minigame[(int)target]++;
+		protected override int[] Row (HallOfFameSaveData data) {
+			return data.minigame;
 		}
 	}
 }

@@ -15,10 +15,9 @@ public class Panel_Customization : Panel {
 	public int GetAmountOfBuyableItemsInCategory (GameController.ItemType type, int compareValue, bool ignorePrice) {
 		if (compareValue == -1)
 			compareValue = GameController.Instance.GetPlayerCoins();
-		List<ShoppedItemClass> shopped = GameController.Instance.GetSaveDataContainer().playerSaveData.shoppedItems;
 		int amount = 0;
 		foreach (DBItem item in Utilities.GetCustomizationDBItems(GameController.Instance.GetPlayerGender())) {
-			if (item.subcategory != (int)type || shopped.Exists(s => s.code == item.code && s.status == 1))
+			if (item.subcategory != (int)type || IsBought(item.code))
 				continue;
 			if (ignorePrice || item.GetItemType().price <= compareValue)
 				amount++;
@@ -33,14 +32,22 @@ public class Panel_Customization : Panel {
 		return amount;
 	}
 
+	private static bool IsBought (int code) {
+		return GameController.Instance.GetSaveDataContainer().playerSaveData.shoppedItems.Exists(s => s.code == code && s.status == 1);
+	}
+
 	public void Button_Left () {
-		int count = System.Enum.GetValues(typeof(GameController.ItemType)).Length;
-		category = (GameController.ItemType)(((int)category + count - 1) % count);
+		TurnPage(-1);
 	}
 
 	public void Button_Right () {
+		TurnPage(1);
+	}
+
+	// Steps through the categories, round from the last to the first.
+	private void TurnPage (int step) {
 		int count = System.Enum.GetValues(typeof(GameController.ItemType)).Length;
-		category = (GameController.ItemType)(((int)category + 1) % count);
+		category = (GameController.ItemType)(((int)category + count + step) % count);
 	}
 
 	public void SelectGridItemNeighbour_Up () {
@@ -74,8 +81,7 @@ public class Panel_Customization : Panel {
 		selectedItem = element == null ? null : element.GetComponent<CustomizationItem>();
 		if (selectedItem == null)
 			return;
-		PlayerSaveData player = GameController.Instance.GetSaveDataContainer().playerSaveData;
-		if (player.shoppedItems.Exists(s => s.code == selectedItem.itemCode && s.status == 1))
-			player.customization[selectedItem.subcategory] = selectedItem.itemCode;
+		if (IsBought(selectedItem.itemCode))
+			GameController.Instance.GetSaveDataContainer().playerSaveData.customization[selectedItem.subcategory] = selectedItem.itemCode;
 	}
 }

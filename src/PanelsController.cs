@@ -62,8 +62,7 @@ public class PanelsController : MonoBehaviour {
 			return;
 		if (top != null && !overlay)
 			top.Closed();
-		PanelStack.Remove(panel);
-		PanelStack.Add(panel);
+		AddToStack(panel);
 		panel.gameObject.SetActive(true);
 		panel.Opened();
 	}

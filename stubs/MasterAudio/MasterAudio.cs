@@ -99,10 +99,15 @@ public class MasterAudioGroup : MonoBehaviour
 			variation.Play (volume, pitch, delay, follow);
 	}
 
+	/// <summary>With no time the volume is set at once, as on the buses.</summary>
 	public void FadeTo (float volume, float time)
 	{
 		target = volume;
-		speed = time <= 0f ? float.MaxValue : Mathf.Abs (volume - groupVolume) / time;
+		if (time <= 0f) {
+			groupVolume = volume;
+			speed = 0f;
+		} else
+			speed = Mathf.Abs (volume - groupVolume) / time;
 	}
 }
 
