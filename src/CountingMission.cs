@@ -25,7 +25,7 @@ public abstract class CountingMission : Mission {
 	}
 
 	public override string GetIconDescription () {
-		return count + "/" + goal;
+		return (IsComplete() ? goal : count) + "/" + goal;
 	}
 
 	public override void ClearMission () {

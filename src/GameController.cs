@@ -46,6 +46,9 @@ public class GameController : MonoBehaviour {
 		if (saveData == null || saveData.version < SaveDataContainer.saveGameVersion)
 			saveData = NewSave();
 		DB.Load();
+		// The run's level is the last one played; a new game starts on the first story level.
+		List<DBItem> levels = DB.instance.GetCategory((int)Categories.LEVELS).items;
+		CurrentLevel = levels.Find(l => l.code == saveData.playerSaveData.lastPlayedLevel) ?? levels.Find(l => !l.GetItemType().endlessLevel);
 		galrerel.Plugins.Start();
 	}
 
@@ -145,16 +148,32 @@ public class GameController : MonoBehaviour {
 			MissionController.instance.InitMissions(level.levelMissions);
 	}
 
-	/// <summary>The run ends: the missions are saved, and a story level's completed ones recorded.</summary>
+	/// <summary>
+	/// The run ends: the missions are saved, a story level's completed ones recorded and an endless level's
+	/// completed slots given their next mission; the continent keeps its best distance, and the end panel opens.
+	/// </summary>
 	public void EndRun () {
 		state = GameState.GameOver;
 		if (CurrentLevel == null)
 			return;
 		MissionController.instance.GameEnded();
-		if (!IsEndlessLevel())
-			foreach (Mission mission in MissionController.instance.GetActiveMissions())
-				if (mission != null && mission.IsComplete() && !MissionController.instance.MissionCompleted(mission.GetID()))
-					MissionController.instance.MarkAsCompleted(mission.GetID());
+		List<Mission> missions = MissionController.instance.GetActiveMissions();
+		for (int i = 0; i < missions.Count; i++) {
+			if (missions[i] == null || !missions[i].IsComplete())
+				continue;
+			if (IsEndlessLevel())
+				MissionController.instance.SelectNewMission(i);
+			else if (!MissionController.instance.MissionCompleted(missions[i].GetID()))
+				MissionController.instance.MarkAsCompleted(missions[i].GetID());
+		}
+		DistanceClass best = saveData.playerSaveData.distance.Find(d => d.continentID == CurrentLevel.subcategory);
+		if (best == null) {
+			best = new DistanceClass(CurrentLevel.subcategory);
+			saveData.playerSaveData.distance.Add(best);
+		}
+		best.distance = Mathf.Max(best.distance, (int)ScrollController.GetMetersF());
+		if (PanelsController.Instance != null)
+			PanelsController.Instance.OpenPanel(IsEndlessLevel() ? (Panel)PanelsController.Instance.Score : PanelsController.Instance.GameOver);
 	}
 
 	/// <summary>True once the player has started running.</summary>

@@ -18,48 +18,8 @@ public class MenuTests : SceneTest
 		else if (game.sceneLoaded != scene)
 			game.LoadMenuRoom (false);
 		Sounds ("ButtonClick", "CoinCollect", "Heartbeat");
-		panels = Make ("Panels").AddComponent<PanelsController> ();
-		foreach (FieldInfo f in typeof(PanelsController).GetFields ())
-			if (typeof(Panel).IsAssignableFrom (f.FieldType)) {
-				GameObject go = Make (f.Name, panels.gameObject);
-				go.SetActive (false);
-				f.SetValue (panels, go.AddComponent (f.FieldType));
-			}
+		panels = Panels ();
 		hud = panels.MenuHUD;
-		Make ("Counter_Time", panels.LevelScore.gameObject);
-		GameObject coin = Part<UIButton> ("HUD_Coin Counter", null).gameObject;
-		coin.GetComponent<UIButton> ().normalSprite = "spr_CounterVinylTotalShopStandard02";
-		coin.AddComponent<UISprite> ();
-		Make ("Label", coin).AddComponent<UILabel> ();
-		Make ("Label_Heart", coin).AddComponent<UILabel> ();
-		foreach (string[] part in new[] { new[] { "Optionsbutton", "HUD_Button_Options" }, new[] { "Playbutton", "HUD_Button_Play" }, new[] { "BackstageButton", "HUD_Button_Backstage" },
-			new[] { "Backbutton", "HUD_Button_Back" }, new[] { "Title", "HUD_Title" }, new[] { "Line", "HUD_Line" }, new[] { "StarCounter", "HUD_Stars" } }) {
-			GameObject go = Part<UIButton> (part [1], null).gameObject;
-			Host.Set (hud, part [0], go);
-			Make ("Label", go).AddComponent<UILabel> ();
-		}
-		Host.Set (hud, "TitleText", hud.transform.Find ("HUD_Title/Label").GetComponent<UILabel> ());
-		Part<UIButton> ("HUD_Button_Shop", "InappButton");
-		foreach (string tween in new[] { "CoinsAdd_Color", "CoinsSubstract_Color", "CoinsCount_Color" })
-			Part<TweenColor> (tween, tween);
-		foreach (string tween in new[] { "CoinsAdd_Scale", "CoinsSubstract_Scale", "CoinsCount_Scale", "HeartAdd_Scale" })
-			Part<TweenScale> (tween, tween);
-		hud.gameObject.SetActive (true);
-	}
-
-	// A part of the HUD with a disabled scale tween, a collider and a gamepad element, set in the field when named.
-	T Part<T> (string name, string field) where T : Component
-	{
-		GameObject go = Make (name, hud.gameObject);
-		go.AddComponent<TweenScale> ().enabled = false;
-		go.AddComponent<BoxCollider> ();
-		go.AddComponent<GPSelectableElement> ();
-		T part = go.GetComponent<T> () ?? go.AddComponent<T> ();
-		if (part is Behaviour)
-			(part as Behaviour).enabled = part is UIButton;
-		if (field != null)
-			Host.Set (hud, field, part);
-		return part;
 	}
 
 	UILabel CoinLabel { get { return hud.coinCounterLabel; } }
