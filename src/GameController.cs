@@ -63,6 +63,7 @@ public class GameController : MonoBehaviour {
 		save.playerSaveData = new PlayerSaveData();
 		save.playerSaveData.distance = new List<DistanceClass>();
 		save.playerSaveData.sound = new float[] { 1f, 1f };
+		save.playerSaveData.miniGameFirstRun = true;
 		save.missionSaveData = new MissionSaveData();
 		save.hallOfFameSaveData = new HallOfFameSaveData();
 		save.achievementSaveData = new AchievementSaveData();

@@ -8,7 +8,8 @@ public class InputController : MonoBehaviour {
 
 	public enum InputType { Touch, Gamepad, Remote }
 
-	public static int ActiveJoystickID { get; private set; } = -1;
+	private static int activeJoystickID = -1;
+	public static int ActiveJoystickID { get { return activeJoystickID; } private set { activeJoystickID = value; } }
 	/// <summary>A joystick whose name says it is a remote counts as the remote.</summary>
 	public static InputType currentInput;
 

@@ -76,9 +76,9 @@ public class TweenOffsetScale : UITweener
 	/// <param name="offset">Target's offset</param>
 	/// <returns>Instance of the newly active tween component.</returns>
 
-	static public TweenOffset Begin (GameObject go, float duration, Vector2 offset)
+	static public TweenOffsetScale Begin (GameObject go, float duration, Vector2 offset)
 	{
-		TweenOffset comp = UITweener.Begin<TweenOffset>(go, duration);			
+		TweenOffsetScale comp = UITweener.Begin<TweenOffsetScale>(go, duration);			
 		comp.from = comp.offset;
 		comp.to = offset;
         

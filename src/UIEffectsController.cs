@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Interface effects: the countdown before a paused round goes on. It runs in real time while the game is
-/// paused, shows each step on its label, and lets time run again at its end.
+/// paused, shows each step on its label, and lets time and the song run again at its end.
 /// </summary>
 public class UIEffectsController : MonoBehaviour {
 
@@ -39,6 +39,7 @@ public class UIEffectsController : MonoBehaviour {
 		if (stepsLeft == 0) {
 			PanelsController.Instance.CountingDown = false;
 			Time.timeScale = 1f;
+			MiniGameController.Instance.ResumePatternMusic();
 		}
 	}
 }

@@ -52,6 +52,8 @@ public class InterfaceTests : SceneTest
 		TweenOffset jump = TweenOffset.Begin (moved.gameObject, 0f, new Vector2 (0.3f, 0f));
 		Assert.Equal (0.5f, moved.leftAnchor.relative, 4);
 		Assert.False (jump.enabled);
+		TweenOffsetScale.Begin (grown.gameObject, 0f, new Vector2 (0.4f, 0f));
+		Near (new[] { 0f, 1f, 1f, 0f }, grown.leftAnchor.relative, grown.rightAnchor.relative, grown.topAnchor.relative, grown.bottomAnchor.relative);
 	}
 
 	[Fact]

@@ -14,7 +14,7 @@ public class MiniGameTests : SceneTest
 	void BuildMiniGame (bool firstRun, params float[] coinTimes)
 	{
 		game = StartGame ();
-		game.GetSaveDataContainer ().playerSaveData.miniGameFirstRun = firstRun;
+		game.GetSaveDataContainer ().playerSaveData.miniGameFirstRun &= firstRun;
 		game.LoadMiniGameRoom ();
 		Sounds ("LeadGuitar", "StringBreak", "CrowdDeath", "CrowdAtmo", "CrowdCheer", "ButtonClick", "MusicMiniGame");
 		MasterAudio.Instance.transform.Find ("LeadGuitar").GetComponent<MasterAudioGroup> ().busName = "MINIGAME_GUITAR";
@@ -94,6 +94,7 @@ public class MiniGameTests : SceneTest
 	{
 		BuildMiniGame (true, 1.5f, 2f, 2.5f, 3f, 3.5f, 4f);
 		Assert.Single (Object.FindObjectsOfType<MiniGameCoin> ());
+		Assert.Equal (MiniGameController.GameState.Introduction, mini.gameState);
 		Host.Run (1f);
 		Press ();
 		Assert.Equal (0, Plays ("LeadGuitar"));
@@ -159,5 +160,8 @@ public class MiniGameTests : SceneTest
 		Host.Run (0.5f);
 		Assert.Equal (1f, Time.timeScale);
 		Assert.False (PanelsController.Instance.CountingDown);
+		int samples = mini.song.GetTimeSamples ();
+		Host.Step ();
+		Assert.True (mini.song.GetTimeSamples () > samples && !MasterAudio.IsBusPaused ("MINIGAME_GUITAR"));
 	}
 }

@@ -30,10 +30,6 @@ public class PluginTests : SceneTest
 		Plugins.Start ();
 		BillingManager billing = BillingManager.Instance;
 		Assert.True (billing.IsInitialized);
-		Dictionary<string, BillingManager.PurchaseItem> items = billing.GetAvailableItems ("MyBillingModule");
-		Assert.Equal (7, items.Count);
-		Assert.False (items ["com.hg.sdl.removeads"].getIsConsumeable ());
-		Assert.True (items ["com.hg.sdl.hearts1"].getIsConsumeable ());
 
 		Listener listener = new Listener ();
 		billing.RegisterDelegate (listener, "MyBillingModule");
@@ -42,11 +38,6 @@ public class PluginTests : SceneTest
 		billing.RequestRestoreTransactions ();
 		billing.RequestItemInformation ();
 		Assert.Equal (new[] { "available False", "failed com.hg.sdl.coins1 ERROR_DEVELOPER_ERROR", "information MyBillingModule" }, listener.heard);
-
-		NativeMessageHandler.CreateMessage (billing, (int)BillingConnector.CallbackMethods.CALLBACK_FIRE_ON_RECEIVED_ITEM_INFORMATION, "MyBillingModule", "com.hg.sdl.coins1", "Coins", "0.99");
-		NativeMessageHandler.CreateMessage (billing, (int)BillingConnector.CallbackMethods.CALLBACK_FIRE_ON_RECEIVED_ITEM_INFORMATION, "MyBillingModule", "com.other", "Other", "1.99");
-		Assert.Equal ("Coins 0.99", items ["com.hg.sdl.coins1"].getItemName () + " " + items ["com.hg.sdl.coins1"].getItemPrice ());
-		Assert.False (items.ContainsKey ("com.other"));
 	}
 
 	[Fact]

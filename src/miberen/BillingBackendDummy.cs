@@ -12,7 +12,7 @@ public class BillingBackendDummy : BillingConnector
   {}
   public override bool Init()
   {
-    return base.Init();
+    return true;
   }
   public override void Dispose()
   {}

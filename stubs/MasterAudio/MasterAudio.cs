@@ -54,7 +54,16 @@ public class MasterAudio : MonoBehaviour
 	public static void FadeSoundGroupToVolume (string group, float volume, float time) { MasterAudioGroup g = Group (group); if (g != null) g.FadeTo (volume, time); }
 
 	public static void PauseBus (string bus) { if (Instance != null) Instance.pausedBuses.Add (bus); }
-	public static void UnpauseBus (string bus) { if (Instance != null) Instance.pausedBuses.Remove (bus); }
+	/// <summary>As in Master Audio, this also unpauses the groups on the bus that were paused one by one.</summary>
+	public static void UnpauseBus (string bus)
+	{
+		if (Instance == null)
+			return;
+		Instance.pausedBuses.Remove (bus);
+		foreach (MasterAudioGroup g in Instance.GetComponentsInChildren<MasterAudioGroup> ())
+			if (g.busName == bus)
+				g.paused = false;
+	}
 	public static void SetBusVolumeByName (string bus, float volume)
 	{
 		if (Instance == null)
