@@ -155,6 +155,7 @@ public class GameController : MonoBehaviour {
 			foreach (Mission mission in MissionController.instance.GetActiveMissions())
 				if (mission != null && mission.IsComplete() && !MissionController.instance.MissionCompleted(mission.GetID()))
 					MissionController.instance.MarkAsCompleted(mission.GetID());
+		UnlockPaths();
 	}
 
 	/// <summary>True once the player has started running.</summary>
@@ -243,14 +244,19 @@ public class GameController : MonoBehaviour {
 
 	/// <summary>The current level's save data, added to the save the first time.</summary>
 	public LevelSaveData GetCurrentLevelData () {
-		LevelSaveData data = saveData.levelSaveData.Find(l => l.levelCode == CurrentLevel.code);
+		return GetLevelData(CurrentLevel);
+	}
+
+	/// <summary>A level's save data, added to the save the first time.</summary>
+	public LevelSaveData GetLevelData (DBItem level) {
+		LevelSaveData data = saveData.levelSaveData.Find(l => l.levelCode == level.code);
 		if (data == null) {
 			data = new LevelSaveData();
-			data.levelCode = CurrentLevel.code;
+			data.levelCode = level.code;
 			data.missions = new List<MissionSaveData.MissionSaveItem>();
 			// A story level keeps a save item for each of its missions.
-			if (!IsEndlessLevel() && CurrentLevel.GetItemType().levelMissions != null) {
-				foreach (DBLevelMissions mission in CurrentLevel.GetItemType().levelMissions) {
+			if (!level.GetItemType().endlessLevel && level.GetItemType().levelMissions != null) {
+				foreach (DBLevelMissions mission in level.GetItemType().levelMissions) {
 					MissionSaveData.MissionSaveItem item = new MissionSaveData.MissionSaveItem();
 					item.priority = new MissionsInternal.MissionPriority(mission.missionID, mission.prioritySteps);
 					item.priority.availability = true;
@@ -261,6 +267,25 @@ public class GameController : MonoBehaviour {
 			saveData.levelSaveData.Add(data);
 		}
 		return data;
+	}
+
+	/// <summary>
+	/// A story level whose missions are all completed is finished: each level that requires it gets its road
+	/// from it (the entry of that requirement) opened.
+	/// </summary>
+	public void UnlockPaths () {
+		if (IsEndlessLevel() || GetCurrentLevelData().missions.Exists(m => m.priority.GetAvailability()))
+			return;
+		foreach (DBItem level in DB.instance.GetCategory(4).items) {
+			string[] required = level.GetItemType().levelRequirement.Split(',');
+			for (int i = 0; i < required.Length; i++)
+				if (required[i] == CurrentLevel.code.ToString()) {
+					LevelSaveData data = GetLevelData(level);
+					if (data.unlockedPaths == null)
+						data.unlockedPaths = new bool[required.Length];
+					data.unlockedPaths[i] = true;
+				}
+		}
 	}
 
 	public bool IsEndlessLevel () {

@@ -18,6 +18,11 @@ public class WorldMapLevel : MonoBehaviour {
 		return disabled;
 	}
 
+	/// <summary>The level's button was clicked (its WorldMapButton's delegate): the bus drives here.</summary>
+	public void Clicked () {
+		WorldMapController.Instance.DriveTo(this);
+	}
+
 	public bool PathUnlocked (int index) {
 		LevelSaveData data = GameController.Instance.GetSaveDataContainer().levelSaveData.Find(l => l.levelCode == code);
 		return data != null && data.unlockedPaths != null && index < data.unlockedPaths.Length && data.unlockedPaths[index];
