@@ -167,6 +167,7 @@ public class GameController : MonoBehaviour {
 			else if (!MissionController.instance.MissionCompleted(missions[i].GetID()))
 				MissionController.instance.MarkAsCompleted(missions[i].GetID());
 		}
+		UnlockPaths();
 		DistanceClass best = saveData.playerSaveData.distance.Find(d => d.continentID == CurrentLevel.subcategory);
 		if (best == null) {
 			best = new DistanceClass(CurrentLevel.subcategory);
@@ -263,14 +264,19 @@ public class GameController : MonoBehaviour {
 
 	/// <summary>The current level's save data, added to the save the first time.</summary>
 	public LevelSaveData GetCurrentLevelData () {
-		LevelSaveData data = saveData.levelSaveData.Find(l => l.levelCode == CurrentLevel.code);
+		return GetLevelData(CurrentLevel);
+	}
+
+	/// <summary>A level's save data, added to the save the first time.</summary>
+	public LevelSaveData GetLevelData (DBItem level) {
+		LevelSaveData data = saveData.levelSaveData.Find(l => l.levelCode == level.code);
 		if (data == null) {
 			data = new LevelSaveData();
-			data.levelCode = CurrentLevel.code;
+			data.levelCode = level.code;
 			data.missions = new List<MissionSaveData.MissionSaveItem>();
 			// A story level keeps a save item for each of its missions.
-			if (!IsEndlessLevel() && CurrentLevel.GetItemType().levelMissions != null) {
-				foreach (DBLevelMissions mission in CurrentLevel.GetItemType().levelMissions) {
+			if (!level.GetItemType().endlessLevel && level.GetItemType().levelMissions != null) {
+				foreach (DBLevelMissions mission in level.GetItemType().levelMissions) {
 					MissionSaveData.MissionSaveItem item = new MissionSaveData.MissionSaveItem();
 					item.priority = new MissionsInternal.MissionPriority(mission.missionID, mission.prioritySteps);
 					item.priority.availability = true;
@@ -281,6 +287,25 @@ public class GameController : MonoBehaviour {
 			saveData.levelSaveData.Add(data);
 		}
 		return data;
+	}
+
+	/// <summary>
+	/// A story level whose missions are all completed is finished: each level that requires it gets its road
+	/// from it (the entry of that requirement) opened.
+	/// </summary>
+	public void UnlockPaths () {
+		if (IsEndlessLevel() || GetCurrentLevelData().missions.Exists(m => m.priority.GetAvailability()))
+			return;
+		foreach (DBItem level in DB.instance.GetCategory((int)Categories.LEVELS).items) {
+			string[] required = level.GetItemType().levelRequirement.Split(',');
+			for (int i = 0; i < required.Length; i++)
+				if (required[i] == CurrentLevel.code.ToString()) {
+					LevelSaveData data = GetLevelData(level);
+					if (data.unlockedPaths == null)
+						data.unlockedPaths = new bool[required.Length];
+					data.unlockedPaths[i] = true;
+				}
+		}
 	}
 
 	public bool IsEndlessLevel () {

@@ -92,7 +92,7 @@ public class MiniGameTests : SceneTest
 	[Fact]
 	public void ARoundWithHitsAndAMiss ()
 	{
-		BuildMiniGame (true, 1.5f, 2f, 2.5f, 3f, 3.5f, 4f);
+		BuildMiniGame (true, 1.8f, 2.3f, 2.8f, 3.3f, 3.8f, 4.3f);
 		Assert.Single (Object.FindObjectsOfType<MiniGameCoin> ());
 		Assert.Equal (MiniGameController.GameState.Introduction, mini.gameState);
 		Host.Run (1f);
