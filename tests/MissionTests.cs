@@ -43,6 +43,7 @@ public class MissionTests : SceneTest
 		Assert.Null (active [2]);
 		Assert.Equal ("Dodge 3 obstacles", active [0].GetName ());
 		Assert.True (active [1].IsComplete () && !active [0].IsComplete ());
+		Assert.Equal ("2/2", active [1].GetIconDescription ());
 		for (int i = 0; i < 3; i++)
 			missions.SendInfo (Miss);
 		Assert.True (active [0].IsComplete ());
@@ -75,6 +76,24 @@ public class MissionTests : SceneTest
 		Assert.Equal (0f, missions.GetActiveMissions () [0].GetProgress ());
 		Assert.Equal (1, missions.SelectNewMission (0).GetID ());
 		Assert.Equal (2, missions.SelectNewMission (0).GetID ());
+	}
+
+	[Fact]
+	public void RunEndsRenewCompletedEndlessSlotsAndSuitEveryStoryLevel ()
+	{
+		Run (3101);
+		for (int i = 0; i < 5; i++)
+			missions.SendInfo (Miss);
+		game.EndRun ();
+		Assert.Equal (new[] { 2, 2 }, new[] { missions.GetActiveMissions () [0].GetID (), game.GetCurrentLevelData ().missions [0].GetID () });
+		Assert.Equal ("0/3", StartRunning () [0].GetIconDescription ());
+
+		Run (3001);
+		for (int i = 0; i < 3; i++)
+			missions.SendInfo (Miss);
+		game.EndRun ();
+		Assert.Equal ("0/4", Run (3002) [0].GetIconDescription ());
+		game.EndRun ();
 	}
 
 	[Fact]

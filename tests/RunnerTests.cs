@@ -25,6 +25,7 @@ public class RunnerTests : SceneTest
 		player.AddComponent<Rigidbody2D> ();
 		player.AddComponent<BoxCollider2D> ();
 		player.AddComponent<StateSwitcher> ();
+		player.AddComponent<PlayerCollisionResponder> ();
 		player.AddComponent<PlayerControl_Stage> ().StartRunning ();
 	}
 
@@ -157,6 +158,27 @@ public class RunnerTests : SceneTest
 		Assert.True (bomb == null && dodged == null);
 		Assert.Equal ("1/5 0/4", Missions);
 		Assert.Equal (1, game.GetSaveDataContainer ().hallOfFameSaveData.dodged [0]);
+	}
+
+	[Fact]
+	public void BombsAndSharksTouchingThePlayerEndTheRun ()
+	{
+		Run ();
+		GameObject bomb = Bomb (), rope = Make ("Rope");
+		bomb.tag = "Obstacle_Bomb";
+		rope.tag = "Obstacle_Rope";
+		Host.Step ();
+		Touch (player.GetComponent<PlayerCollisionResponder> (), rope.AddComponent<BoxCollider2D> ());
+		Assert.False (Dead);
+		Touch (player.GetComponent<PlayerCollisionResponder> (), bomb.GetComponent<Collider2D> ());
+		Assert.True (Dead && bomb.transform.Find ("Explosion").gameObject.activeSelf);
+		Assert.Equal (GameController.GameState.GameOver, game.State ());
+
+		Run ();
+		GameObject shark = Make ("Sharky");
+		shark.tag = "Obstacle_Shark";
+		Touch (player.GetComponent<PlayerCollisionResponder> (), shark.AddComponent<BoxCollider2D> ());
+		Assert.True (Dead);
 	}
 
 	[Fact]
@@ -344,6 +366,26 @@ public class RunnerTests : SceneTest
 		HighScoreSignSpawner story = Make ("Spawner").AddComponent<HighScoreSignSpawner> ();
 		Host.Step ();
 		Assert.False (story.enabled);
+	}
+
+	[Fact]
+	public void TheRunsMetersAreTheRecordThatTheNextRunSigns ()
+	{
+		Sign ("StageSign", "Score Text");
+		Sign ("HighscoreSign", "Score Text");
+		Sign ("DistanceSign", "Distance Text", "DistanceSign_Large", "DistanceSign_Small");
+		Run ();
+		Host.Run (5f);
+		game.stateSwitcher.GetCurrentControl ().Collision ("Obstacle_Fire", PlayerCollisionResponder.BodyPart.Body, null);
+		Assert.Equal (16, game.GetPlayerHighscore (0));
+		Run ();
+		Make ("Spawner").AddComponent<HighScoreSignSpawner> ();
+		Host.Run (1f);
+		Assert.Null (GameObject.Find ("HighscoreSign(Clone)"));
+		Host.Run (3f);
+		Assert.Equal ("16m", GameObject.Find ("HighscoreSign(Clone)").GetComponentInChildren<TextMesh> ().text);
+		game.stateSwitcher.GetCurrentControl ().Collision ("Obstacle_Fire", PlayerCollisionResponder.BodyPart.Body, null);
+		Assert.Equal (16, game.GetPlayerHighscore (0));
 	}
 
 	[Fact]
