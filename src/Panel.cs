@@ -12,6 +12,14 @@ public class Panel : MonoBehaviour {
 	/// <summary>The element the gamepad selects when the selection comes back into this panel.</summary>
 	public GPSelectableElement lastChildElement;
 
+	/// <summary>True when the menu HUD sits over this panel: opening the panel sets the HUD's title and buttons below.</summary>
+	public bool menuHud;
+	public string hudTitle = "";
+	public bool hudOptions;
+	public bool hudPlay;
+	public bool hudBackstage;
+	public bool hudBack;
+
 	protected virtual void SDLPanel_OnOpen () {
 	}
 
@@ -21,6 +29,8 @@ public class Panel : MonoBehaviour {
 
 	internal void Opened () {
 		SDLPanel_OnOpen();
+		if (menuHud)
+			PanelsController.Instance.MenuHUD.SetMenuHud(true, hudTitle, hudOptions, hudPlay, hudBackstage, hudBack, false, false);
 	}
 
 	internal void Closed () {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Holds the panels and the stack of open ones. Opening a panel shows it on top (the panel below stays in the
-/// stack, hidden unless the new one is an overlay); closing removes it and shows the panel below again.
+/// stack, hidden unless the new one is an overlay); closing removes it and opens the panel below again.
 /// Also runs the screen fade and the gamepad selection.
 /// </summary>
 public class PanelsController : MonoBehaviour {
@@ -43,6 +43,18 @@ public class PanelsController : MonoBehaviour {
 		Instance = this;
 	}
 
+	/// <summary>Opens the scene's first panels: the main menu with the menu HUD over it, the world map's HUD or the mini game's interface.</summary>
+	void Start () {
+		if (GameController.Instance.sceneLoaded == GameController.Scenes.WorldMap)
+			OpenPanel(MenuHUD);
+		else if (GameController.Instance.sceneLoaded == GameController.Scenes.MiniGame)
+			OpenPanel(MiniGameUI);
+		else {
+			OpenPanel(MainMenu);
+			OpenPanel(MenuHUD, true);
+		}
+	}
+
 	void Update () {
 		if (!IsFading())
 			return;
@@ -60,7 +72,8 @@ public class PanelsController : MonoBehaviour {
 		Panel top = getTopPanel();
 		if (top == panel)
 			return;
-		if (top != null && !overlay)
+		// The menu HUD stays showing under the shop and the options.
+		if (top != null && !overlay && !(top == MenuHUD && (panel == InApp || panel == OptionsInMenu)))
 			top.Closed();
 		AddToStack(panel);
 		panel.gameObject.SetActive(true);
@@ -72,7 +85,7 @@ public class PanelsController : MonoBehaviour {
 		PanelStack.Remove(panel);
 		panel.Closed();
 		Panel top = getTopPanel();
-		if (wasTop && top != null && !top.gameObject.activeSelf) {
+		if (wasTop && top != null) {
 			top.gameObject.SetActive(true);
 			top.Opened();
 		}

@@ -359,4 +359,42 @@ public class MenuTests : SceneTest
 		Assert.Equal (GameController.ItemType.Pants, panels.Customization.category);
 		Assert.False (swipe.PanelActive);
 	}
+
+	void Click (string button, string method)
+	{
+		Transform t = hud.transform.Find (button);
+		t.GetComponent<UIButton> ().onClick.Add (new EventDelegate (hud, method));
+		t.SendMessage ("OnClick");
+	}
+
+	[Fact]
+	public void ScenesOpenTheirFirstPanelsWithTheHudsLayout ()
+	{
+		BuildMenu (GameController.Scenes.Game);
+		Panel menu = panels.MainMenu;
+		menu.menuHud = menu.hudOptions = menu.hudPlay = menu.hudBackstage = true;
+		menu.hudTitle = "T_MENU_PLAY";
+		Host.Step ();
+		Assert.Equal (new Panel[] { menu, hud }, panels.PanelStack);
+		Assert.Equal ("Play", hud.transform.Find ("HUD_Title/Label").GetComponent<UILabel> ().text);
+		Assert.True (hud.transform.Find ("HUD_Button_Backstage").gameObject.activeSelf);
+		Assert.False (hud.transform.Find ("HUD_Button_Back").gameObject.activeSelf);
+		game.LoadWorldRoom ();
+		BuildMenu (GameController.Scenes.WorldMap);
+		Host.Step ();
+		Assert.Equal (new Panel[] { hud }, panels.PanelStack);
+	}
+
+	[Fact]
+	public void HudStaysUnderTheShopAndOpensAgain ()
+	{
+		BuildMenu (GameController.Scenes.Menu);
+		Host.Step ();
+		Click ("HUD_Button_Shop", "Button_InApp");
+		Assert.Same (panels.InApp, panels.getTopPanel ());
+		Assert.True (hud.gameObject.activeSelf);
+		Click ("HUD_Button_Back", "Button_Back");
+		Assert.Same (hud, panels.getTopPanel ());
+		Assert.True (System.Array.TrueForAll (hud.colliders, c => c.enabled));
+	}
 }
