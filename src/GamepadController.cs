@@ -13,6 +13,20 @@ public class GamepadController {
 		lastSelectedElement = element;
 	}
 
+	/// <summary>Each frame: the pad's directions move the selection; its click button presses it and, let go, clicks it.
+	/// A selection no longer showing is left alone.</summary>
+	public void ReadInput () {
+		if (lastSelectedElement == null || !lastSelectedElement.gameObject.activeInHierarchy)
+			return;
+		int direction = InputController.DirectionDown();
+		if (direction != -1)
+			Move((GPSelectableElement.Neighbour)direction);
+		if (InputController.ClickButtonDown())
+			Press(true);
+		else if (InputController.ClickButtonUp())
+			Click();
+	}
+
 	public void Move (GPSelectableElement.Neighbour direction) {
 		if (lastSelectedElement == null)
 			return;

@@ -13,6 +13,8 @@ public class InputController : MonoBehaviour {
 	public static InputType currentInput;
 
 	private static int pressHandledFrame = -1;
+	/// <summary>The gamepad's directions, in the order of GPSelectableElement.Neighbour.</summary>
+	private static readonly KeyCode[] directionKeys = { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow };
 
 	/// <summary>The pointer pressed this frame, or with pointerOnly false also the jump key or the gamepad's
 	/// first button. A press is handled once: later asks in the same frame get false.</summary>
@@ -26,6 +28,20 @@ public class InputController : MonoBehaviour {
 
 	public static bool JumpButtonUp (bool pointerOnly = false) {
 		return Input.GetMouseButtonUp(0) || !pointerOnly && (Input.GetKeyUp(KeyCode.Space) || Input.GetKeyUp(KeyCode.JoystickButton0));
+	}
+
+	/// <summary>The gamepad direction pushed this frame, as a GPSelectableElement.Neighbour, or -1.</summary>
+	public static int DirectionDown () {
+		return System.Array.FindIndex(directionKeys, Input.GetKeyDown);
+	}
+
+	/// <summary>The gamepad's click button, its first one, pressed or let go this frame.</summary>
+	public static bool ClickButtonDown () {
+		return Input.GetKeyDown(KeyCode.JoystickButton0);
+	}
+
+	public static bool ClickButtonUp () {
+		return Input.GetKeyUp(KeyCode.JoystickButton0);
 	}
 
 	void Update () {

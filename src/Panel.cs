@@ -31,6 +31,7 @@ public class Panel : MonoBehaviour {
 		SDLPanel_OnOpen();
 		if (menuHud)
 			PanelsController.Instance.MenuHUD.SetMenuHud(true, hudTitle, hudOptions, hudPlay, hudBackstage, hudBack, false, false);
+		SelectLastChildElement();
 	}
 
 	internal void Closed () {

@@ -56,6 +56,7 @@ public class PanelsController : MonoBehaviour {
 	}
 
 	void Update () {
+		GamepadController.ReadInput();
 		if (!IsFading())
 			return;
 		fadeAlpha = Mathf.MoveTowards(fadeAlpha, fadeTarget, fadeSpeed * Time.unscaledDeltaTime);

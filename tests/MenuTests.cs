@@ -397,4 +397,22 @@ public class MenuTests : SceneTest
 		Assert.Same (hud, panels.getTopPanel ());
 		Assert.True (System.Array.TrueForAll (hud.colliders, c => c.enabled));
 	}
+
+	[Fact]
+	public void PadMovesAndClicksTheSelection ()
+	{
+		BuildMenu (GameController.Scenes.Game);
+		GPSelectableElement play = hud.transform.Find ("HUD_Button_Play").GetComponent<GPSelectableElement> ();
+		play.RIGHT = hud.transform.Find ("HUD_Button_Backstage").GetComponent<GPSelectableElement> ();
+		play.RIGHT.GetComponent<UIButton> ().onClick.Add (new EventDelegate (hud, "Button_Backstage"));
+		hud.lastChildElement = play;
+		Host.Step ();
+		foreach (KeyCode key in new[] { KeyCode.RightArrow, KeyCode.JoystickButton0 }) {
+			Host.SetKey (key, true);
+			Host.Step ();
+			Host.SetKey (key, false);
+			Host.Step ();
+		}
+		Assert.Equal (GameController.Scenes.Menu, game.sceneLoaded);
+	}
 }
