@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The customization shop: one category of items at a time in a grid the gamepad moves through. An item is
 /// buyable when the player can afford it and hasn't bought it (bought items are in the save's shoppedItems
-/// with status 1).
+/// with a status other than 1, which stands for not bought yet). Swiping turns its pages while it is open.
 /// </summary>
 public class Panel_Customization : Panel {
 
@@ -33,7 +33,22 @@ public class Panel_Customization : Panel {
 	}
 
 	private static bool IsBought (int code) {
-		return GameController.Instance.GetSaveDataContainer().playerSaveData.shoppedItems.Exists(s => s.code == code && s.status == 1);
+		return GameController.Instance.GetSaveDataContainer().playerSaveData.shoppedItems.Exists(s => s.code == code && s.status != 1);
+	}
+
+	protected override void SDLPanel_OnOpen () {
+		SetSwipe(true);
+	}
+
+	protected override void SDLPanel_OnClose () {
+		SetSwipe(false);
+		base.SDLPanel_OnClose();
+	}
+
+	private void SetSwipe (bool active) {
+		SwipeDetect swipe = GetComponentInChildren<SwipeDetect>();
+		if (swipe != null)
+			swipe.PanelActive = active;
 	}
 
 	public void Button_Left () {

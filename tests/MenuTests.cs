@@ -228,7 +228,7 @@ public class MenuTests : SceneTest
 			Counter (ShowBuyableCount.Source.CustHats, false), Counter (ShowBuyableCount.Source.CustFaces, false), Counter (ShowBuyableCount.Source.Customization, false),
 			Counter (ShowBuyableCount.Source.Upgrades, false), Counter (ShowBuyableCount.Source.Backstage, false), Counter (ShowBuyableCount.Source.CustHair, true) };
 		Host.Step ();
-		Assert.Equal (new[] { "1", "0", "1", "1", "2", "0" }, System.Array.ConvertAll (counters, c => c.transform.Find ("Label").GetComponent<UILabel> ().text));
+		Assert.Equal (new[] { "1", "1", "2", "1", "2", "0" }, System.Array.ConvertAll (counters, c => c.transform.Find ("Label").GetComponent<UILabel> ().text));
 		Assert.False (counters [5].gameObject.activeSelf);
 		Assert.True (counters [0].IsTweening ());
 
@@ -316,7 +316,7 @@ public class MenuTests : SceneTest
 		pad.Move (GPSelectableElement.Neighbour.Left);
 		pad.Move (GPSelectableElement.Neighbour.Down);
 		Assert.Same (grid [3], pad.lastSelectedElement);
-		game.GetSaveDataContainer ().playerSaveData.shoppedItems.Add (new ShoppedItemClass (1004, 1));
+		game.GetSaveDataContainer ().playerSaveData.shoppedItems.Add (new ShoppedItemClass (1004, 2));
 		pad.Click ();
 		Assert.Equal (1004, shop.selectedItem.itemCode);
 		Assert.Equal (1004, game.GetSaveDataContainer ().playerSaveData.customization [0]);
@@ -327,15 +327,15 @@ public class MenuTests : SceneTest
 	{
 		BuildMenu (GameController.Scenes.Menu);
 		Make ("UI Camera").AddComponent<Camera> ().gameObject.AddComponent<UICamera> ();
-		GameObject arrows = Make ("Arrows");
+		GameObject arrows = Make ("Arrows", panels.Customization.gameObject);
 		Make ("Button_ArrowLeft", arrows).transform.position = new Vector3 (-2, 1, 0);
 		GameObject go = Make ("Swipe", arrows);
 		go.SetActive (false);
 		SwipeDetect swipe = go.AddComponent<SwipeDetect> ();
 		Host.Set (swipe, "panel", panels.Customization);
 		go.SetActive (true);
-		swipe.PanelActive = true;
 		Host.Step ();
+		panels.OpenPanel (panels.Customization);
 
 		System.Action<float, float, bool> drag = (from, to, cancel) => {
 			Host.SetMousePosition (new Vector3 (from, 300, 0));
@@ -355,6 +355,9 @@ public class MenuTests : SceneTest
 		drag (400, 500, false);
 		drag (600, 640, false);
 		Assert.Equal (GameController.ItemType.Pants, panels.Customization.category);
+		panels.Customization.Back ();
+		Assert.False (swipe.PanelActive);
+		panels.OpenPanel (panels.Customization);
 		drag (600, 700, true);
 		Assert.Equal (GameController.ItemType.Pants, panels.Customization.category);
 		Assert.False (swipe.PanelActive);
@@ -414,5 +417,16 @@ public class MenuTests : SceneTest
 			Host.Step ();
 		}
 		Assert.Equal (GameController.Scenes.Menu, game.sceneLoaded);
+	}
+
+	[Fact]
+	public void BoughtItemsAreNotCounted ()
+	{
+		BuildMenu (GameController.Scenes.Menu);
+		game.IncrementPlayerCoins (120);
+		game.GetSaveDataContainer ().playerSaveData.shoppedItems.Add (new ShoppedItemClass (1401, 2));
+		ShowBuyableCount hats = Counter (ShowBuyableCount.Source.CustHats, false), backstage = Counter (ShowBuyableCount.Source.Backstage, false);
+		Host.Step ();
+		Assert.Equal ("0 0", hats.GetComponentInChildren<UILabel> ().text + " " + backstage.GetComponentInChildren<UILabel> ().text);
 	}
 }
