@@ -20,6 +20,19 @@ public class Panel : MonoBehaviour {
 	public bool hudBackstage;
 	public bool hudBack;
 
+	void Awake () {
+		InitFontSwitcher();
+	}
+
+	/// <summary>Readies the switcher of the font this panel's labels use, in the first awake of a text-bearing panel.</summary>
+	protected void InitFontSwitcher () {
+		foreach (UILabel label in GetComponentsInChildren<UILabel>(true))
+			if (label.bitmapFont != null) {
+				label.bitmapFont.GetComponent<FontSwitcher>().Init();
+				return;
+			}
+	}
+
 	protected virtual void SDLPanel_OnOpen () {
 	}
 

@@ -82,6 +82,7 @@ public class Panel_MenuHUD : Panel
 	/// </summary>
 	private void Awake()
 	{
+		this.InitFontSwitcher();
 		this.GetReferences();
 
         // Seeds the label with the coin total minus the coins earned in the last run, so the later

@@ -72,7 +72,10 @@ public class MenuPartTests : SceneTest
 		GameObject ui = Make ("Font");
 		UIFont own = ui.AddComponent<UIFont> ();
 		own.dynamicFont = new Font ();
-		ui.AddComponent<FontSwitcher> ().Init ();
+		ui.AddComponent<FontSwitcher> ();
+		GameObject panel = Make ("Panel");
+		Make ("Label", panel).AddComponent<UILabel> ().bitmapFont = own;
+		panel.AddComponent<Panel> ();
 
 		FontSwitcher.SetFont (FontSwitcher.Fonts.Garuda);
 		Assert.Same (fonts [1], own.replacement);

@@ -61,7 +61,9 @@ public class UILabel : UIWidget
 	[SerializeField] Effect mEffectStyle = Effect.None;
 	[SerializeField] int mFontSize = 16;
 	[SerializeField] int mSpacingY;
+	[SerializeField] UIFont mFont;
 
+	public UIFont bitmapFont { get { return mFont; } set { mFont = value; } }
 	public string text { get { return mText; } set { mText = value ?? ""; } }
 	public Effect effectStyle { get { return mEffectStyle; } set { mEffectStyle = value; } }
 	public int fontSize { get { return mFontSize; } set { mFontSize = value; } }
