@@ -79,7 +79,7 @@ public class GPIcon : MonoBehaviour
 		}
 	}
 
-	public void SetTarget(UISprite uiElement)
+	public void SetTarget(UIWidget uiElement)
 	{
 		target = uiElement;
 		if (target != null)

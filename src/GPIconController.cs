@@ -29,6 +29,7 @@ public class GPIconController : MonoBehaviour
 		}
 		
 		LoadGPIcons();
+		RefreshTargets();
 	}
 
 	private void LoadGPIcons()
@@ -97,7 +98,7 @@ public class GPIconController : MonoBehaviour
 		// Each icon takes its target again, so its place and visibility follow the new input.
 		foreach ( GPIcon icon in GPIconDic.Values )
 		{
-			icon.SetTarget( icon.target as UISprite );
+			icon.SetTarget( icon.target );
 		}
 	}
 }

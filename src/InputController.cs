@@ -13,6 +13,7 @@ public class InputController : MonoBehaviour {
 	public static InputType currentInput;
 
 	private static int pressHandledFrame = -1;
+	private static string joystickName;
 	/// <summary>The gamepad's directions, in the order of GPSelectableElement.Neighbour.</summary>
 	private static readonly KeyCode[] directionKeys = { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow };
 
@@ -51,9 +52,12 @@ public class InputController : MonoBehaviour {
 			if (!string.IsNullOrEmpty(names[i]))
 				id = i + 1;
 		}
-		if (id != ActiveJoystickID) {
+		string name = id == 0 ? "" : names[id - 1];
+		// Another pad in the same slot is a change too.
+		if (id != ActiveJoystickID || name != joystickName) {
 			ActiveJoystickID = id;
-			currentInput = id == 0 ? InputType.Touch : names[id - 1].ToUpper().Contains("REMOTE") ? InputType.Remote : InputType.Gamepad;
+			joystickName = name;
+			currentInput = id == 0 ? InputType.Touch : name.ToUpper().Contains("REMOTE") ? InputType.Remote : InputType.Gamepad;
 			if (GPIconController.Instance != null)
 				GPIconController.Instance.InputModeChanged();
 		}

@@ -134,4 +134,28 @@ public class StartTests : SceneTest
 		Assert.Same (button.transform, icons [0].transform.parent);
 		Assert.Equal (57f, icons [0].transform.localPosition.x);
 	}
+
+	[Fact]
+	public void IconsOfANewSceneSitOnTheirLabelsAndFollowAnotherPad ()
+	{
+		StartGame ();
+		Host.SetJoysticks ("Xbox 360 Controller");
+		Host.Step ();
+		UILabel label = new GameObject ("Label_Jump").AddComponent<UILabel> ();
+		GameObject controller = new GameObject ("GPIcons");
+		controller.SetActive (false);
+		GPIcon icon = new GameObject ("Icon").AddComponent<GPIcon> ();
+		icon.gameObject.AddComponent<UISprite> ();
+		icon.target = label;
+		GPIconController gp = controller.AddComponent<GPIconController> ();
+		Host.Set (gp, "GPIcons", new[] { icon });
+		Host.Set (gp, "ShowA", true);
+		controller.SetActive (true);
+		Assert.True (icon.gameObject.activeSelf);
+		Assert.Equal (77f, icon.transform.localPosition.x);
+		Host.SetJoysticks ("PLAYSTATION(R)3 Controller");
+		Host.Step ();
+		Assert.Equal ("spr_Playstation_Cross01", icon.sprite.spriteName);
+		Assert.Same (label.transform, icon.transform.parent);
+	}
 }
