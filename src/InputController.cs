@@ -14,6 +14,9 @@ public class InputController : MonoBehaviour {
 	public static InputType currentInput;
 
 	private static int pressHandledFrame = -1;
+	private static string joystickName;
+	/// <summary>The gamepad's directions, in the order of GPSelectableElement.Neighbour.</summary>
+	private static readonly KeyCode[] directionKeys = { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow };
 
 	/// <summary>The pointer pressed this frame, or with pointerOnly false also the jump key or the gamepad's
 	/// first button. A press is handled once: later asks in the same frame get false.</summary>
@@ -29,6 +32,20 @@ public class InputController : MonoBehaviour {
 		return Input.GetMouseButtonUp(0) || !pointerOnly && (Input.GetKeyUp(KeyCode.Space) || Input.GetKeyUp(KeyCode.JoystickButton0));
 	}
 
+	/// <summary>The gamepad direction pushed this frame, as a GPSelectableElement.Neighbour, or -1.</summary>
+	public static int DirectionDown () {
+		return System.Array.FindIndex(directionKeys, Input.GetKeyDown);
+	}
+
+	/// <summary>The gamepad's click button, its first one, pressed or let go this frame.</summary>
+	public static bool ClickButtonDown () {
+		return Input.GetKeyDown(KeyCode.JoystickButton0);
+	}
+
+	public static bool ClickButtonUp () {
+		return Input.GetKeyUp(KeyCode.JoystickButton0);
+	}
+
 	void Update () {
 		string[] names = Input.GetJoystickNames();
 		int id = 0;
@@ -36,9 +53,12 @@ public class InputController : MonoBehaviour {
 			if (!string.IsNullOrEmpty(names[i]))
 				id = i + 1;
 		}
-		if (id != ActiveJoystickID) {
+		string name = id == 0 ? "" : names[id - 1];
+		// Another pad in the same slot is a change too.
+		if (id != ActiveJoystickID || name != joystickName) {
 			ActiveJoystickID = id;
-			currentInput = id == 0 ? InputType.Touch : names[id - 1].ToUpper().Contains("REMOTE") ? InputType.Remote : InputType.Gamepad;
+			joystickName = name;
+			currentInput = id == 0 ? InputType.Touch : name.ToUpper().Contains("REMOTE") ? InputType.Remote : InputType.Gamepad;
 			if (GPIconController.Instance != null)
 				GPIconController.Instance.InputModeChanged();
 		}

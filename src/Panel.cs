@@ -12,6 +12,27 @@ public class Panel : MonoBehaviour {
 	/// <summary>The element the gamepad selects when the selection comes back into this panel.</summary>
 	public GPSelectableElement lastChildElement;
 
+	/// <summary>True when the menu HUD sits over this panel: opening the panel sets the HUD's title and buttons below.</summary>
+	public bool menuHud;
+	public string hudTitle = "";
+	public bool hudOptions;
+	public bool hudPlay;
+	public bool hudBackstage;
+	public bool hudBack;
+
+	void Awake () {
+		InitFontSwitcher();
+	}
+
+	/// <summary>Readies the switcher of the font this panel's labels use, in the first awake of a text-bearing panel.</summary>
+	protected void InitFontSwitcher () {
+		foreach (UILabel label in GetComponentsInChildren<UILabel>(true))
+			if (label.bitmapFont != null) {
+				label.bitmapFont.GetComponent<FontSwitcher>().Init();
+				return;
+			}
+	}
+
 	protected virtual void SDLPanel_OnOpen () {
 	}
 
@@ -21,6 +42,9 @@ public class Panel : MonoBehaviour {
 
 	internal void Opened () {
 		SDLPanel_OnOpen();
+		if (menuHud)
+			PanelsController.Instance.MenuHUD.SetMenuHud(true, hudTitle, hudOptions, hudPlay, hudBackstage, hudBack, false, false);
+		SelectLastChildElement();
 	}
 
 	internal void Closed () {

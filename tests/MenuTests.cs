@@ -188,7 +188,7 @@ public class MenuTests : SceneTest
 			Counter (ShowBuyableCount.Source.CustHats, false), Counter (ShowBuyableCount.Source.CustFaces, false), Counter (ShowBuyableCount.Source.Customization, false),
 			Counter (ShowBuyableCount.Source.Upgrades, false), Counter (ShowBuyableCount.Source.Backstage, false), Counter (ShowBuyableCount.Source.CustHair, true) };
 		Host.Step ();
-		Assert.Equal (new[] { "1", "0", "1", "1", "2", "0" }, System.Array.ConvertAll (counters, c => c.transform.Find ("Label").GetComponent<UILabel> ().text));
+		Assert.Equal (new[] { "1", "1", "2", "1", "2", "0" }, System.Array.ConvertAll (counters, c => c.transform.Find ("Label").GetComponent<UILabel> ().text));
 		Assert.False (counters [5].gameObject.activeSelf);
 		Assert.True (counters [0].IsTweening ());
 
@@ -276,7 +276,7 @@ public class MenuTests : SceneTest
 		pad.Move (GPSelectableElement.Neighbour.Left);
 		pad.Move (GPSelectableElement.Neighbour.Down);
 		Assert.Same (grid [3], pad.lastSelectedElement);
-		game.GetSaveDataContainer ().playerSaveData.shoppedItems.Add (new ShoppedItemClass (1004, 1));
+		game.GetSaveDataContainer ().playerSaveData.shoppedItems.Add (new ShoppedItemClass (1004, 2));
 		pad.Click ();
 		Assert.Equal (1004, shop.selectedItem.itemCode);
 		Assert.Equal (1004, game.GetSaveDataContainer ().playerSaveData.customization [0]);
@@ -287,15 +287,15 @@ public class MenuTests : SceneTest
 	{
 		BuildMenu (GameController.Scenes.Menu);
 		Make ("UI Camera").AddComponent<Camera> ().gameObject.AddComponent<UICamera> ();
-		GameObject arrows = Make ("Arrows");
+		GameObject arrows = Make ("Arrows", panels.Customization.gameObject);
 		Make ("Button_ArrowLeft", arrows).transform.position = new Vector3 (-2, 1, 0);
 		GameObject go = Make ("Swipe", arrows);
 		go.SetActive (false);
 		SwipeDetect swipe = go.AddComponent<SwipeDetect> ();
 		Host.Set (swipe, "panel", panels.Customization);
 		go.SetActive (true);
-		swipe.PanelActive = true;
 		Host.Step ();
+		panels.OpenPanel (panels.Customization);
 
 		System.Action<float, float, bool> drag = (from, to, cancel) => {
 			Host.SetMousePosition (new Vector3 (from, 300, 0));
@@ -315,8 +315,78 @@ public class MenuTests : SceneTest
 		drag (400, 500, false);
 		drag (600, 640, false);
 		Assert.Equal (GameController.ItemType.Pants, panels.Customization.category);
+		panels.Customization.Back ();
+		Assert.False (swipe.PanelActive);
+		panels.OpenPanel (panels.Customization);
 		drag (600, 700, true);
 		Assert.Equal (GameController.ItemType.Pants, panels.Customization.category);
 		Assert.False (swipe.PanelActive);
+	}
+
+	void Click (string button, string method)
+	{
+		Transform t = hud.transform.Find (button);
+		t.GetComponent<UIButton> ().onClick.Add (new EventDelegate (hud, method));
+		t.SendMessage ("OnClick");
+	}
+
+	[Fact]
+	public void ScenesOpenTheirFirstPanelsWithTheHudsLayout ()
+	{
+		BuildMenu (GameController.Scenes.Game);
+		Panel menu = panels.MainMenu;
+		menu.menuHud = menu.hudOptions = menu.hudPlay = menu.hudBackstage = true;
+		menu.hudTitle = "T_MENU_PLAY";
+		Host.Step ();
+		Assert.Equal (new Panel[] { menu, hud }, panels.PanelStack);
+		Assert.Equal ("Play", hud.transform.Find ("HUD_Title/Label").GetComponent<UILabel> ().text);
+		Assert.True (hud.transform.Find ("HUD_Button_Backstage").gameObject.activeSelf);
+		Assert.False (hud.transform.Find ("HUD_Button_Back").gameObject.activeSelf);
+		game.LoadWorldRoom ();
+		BuildMenu (GameController.Scenes.WorldMap);
+		Host.Step ();
+		Assert.Equal (new Panel[] { hud }, panels.PanelStack);
+	}
+
+	[Fact]
+	public void HudStaysUnderTheShopAndOpensAgain ()
+	{
+		BuildMenu (GameController.Scenes.Menu);
+		Host.Step ();
+		Click ("HUD_Button_Shop", "Button_InApp");
+		Assert.Same (panels.InApp, panels.getTopPanel ());
+		Assert.True (hud.gameObject.activeSelf);
+		Click ("HUD_Button_Back", "Button_Back");
+		Assert.Same (hud, panels.getTopPanel ());
+		Assert.True (System.Array.TrueForAll (hud.colliders, c => c.enabled));
+	}
+
+	[Fact]
+	public void PadMovesAndClicksTheSelection ()
+	{
+		BuildMenu (GameController.Scenes.Game);
+		GPSelectableElement play = hud.transform.Find ("HUD_Button_Play").GetComponent<GPSelectableElement> ();
+		play.RIGHT = hud.transform.Find ("HUD_Button_Backstage").GetComponent<GPSelectableElement> ();
+		play.RIGHT.GetComponent<UIButton> ().onClick.Add (new EventDelegate (hud, "Button_Backstage"));
+		hud.lastChildElement = play;
+		Host.Step ();
+		foreach (KeyCode key in new[] { KeyCode.RightArrow, KeyCode.JoystickButton0 }) {
+			Host.SetKey (key, true);
+			Host.Step ();
+			Host.SetKey (key, false);
+			Host.Step ();
+		}
+		Assert.Equal (GameController.Scenes.Menu, game.sceneLoaded);
+	}
+
+	[Fact]
+	public void BoughtItemsAreNotCounted ()
+	{
+		BuildMenu (GameController.Scenes.Menu);
+		game.IncrementPlayerCoins (120);
+		game.GetSaveDataContainer ().playerSaveData.shoppedItems.Add (new ShoppedItemClass (1401, 2));
+		ShowBuyableCount hats = Counter (ShowBuyableCount.Source.CustHats, false), backstage = Counter (ShowBuyableCount.Source.Backstage, false);
+		Host.Step ();
+		Assert.Equal ("0 0", hats.GetComponentInChildren<UILabel> ().text + " " + backstage.GetComponentInChildren<UILabel> ().text);
 	}
 }
