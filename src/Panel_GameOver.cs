@@ -15,7 +15,6 @@ public class Panel_GameOver : Panel {
 
 	protected override void SDLPanel_OnOpen () {
 		state = states.Time;
-		PanelsController.Instance.MenuHUD.SetMenuHud(true, "", true, true, true, false, false, false);
 		Invoke("CountCoins", countTime);
 	}
 

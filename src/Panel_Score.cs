@@ -18,7 +18,6 @@ public class Panel_Score : Panel {
 	protected override void SDLPanel_OnOpen () {
 		scoreState = ScoreState.Universal;
 		isPlaying = true;
-		PanelsController.Instance.MenuHUD.SetMenuHud(true, "", true, true, true, false, false, false);
 		StartCoroutine(Count());
 	}
 

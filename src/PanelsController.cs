@@ -86,7 +86,8 @@ public class PanelsController : MonoBehaviour {
 		PanelStack.Remove(panel);
 		panel.Closed();
 		Panel top = getTopPanel();
-		if (wasTop && top != null) {
+		// The menu HUD sits over the panel below without closing it, so that panel is not opened again.
+		if (wasTop && top != null && panel != MenuHUD) {
 			top.gameObject.SetActive(true);
 			top.Opened();
 		}

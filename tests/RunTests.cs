@@ -17,7 +17,8 @@ public class RunTests : SceneTest
 		Make ("ScreenInfo").AddComponent<ScreenInfo> ();
 		panels = Panels ();
 		panels.MainMenu.name = "MainMenu_Normal";
-		panels.MainMenu.gameObject.SetActive (true);
+		foreach (Panel panel in new Panel[] { panels.MainMenu, panels.GameOver, panels.Score })
+			panel.menuHud = panel.hudOptions = panel.hudPlay = panel.hudBackstage = true;
 		GameObject numbers = Make ("Numbers", Make ("Counter", panels.Score.gameObject));
 		for (int i = 0; i < 10; i++)
 			Make ("Digit" + i, numbers);
@@ -56,7 +57,7 @@ public class RunTests : SceneTest
 		Assert.Equal (3001, game.CurrentLevel.code);
 		Host.Run (1f);
 		Assert.Equal (7.5f, Camera.main.transform.position.x, 2);
-		Assert.True (panels.HudPanel.gameObject.activeSelf && !panels.MainMenu.gameObject.activeSelf);
+		Assert.True (panels.HudPanel.gameObject.activeSelf && !panels.MainMenu.gameObject.activeSelf && !panels.MenuHUD.gameObject.activeSelf);
 
 		game.GetSaveDataContainer ().playerSaveData.lastPlayedLevel = 3101;
 		Host.Broadcast ("OnApplicationQuit");
