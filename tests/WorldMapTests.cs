@@ -11,10 +11,8 @@ public class WorldMapTests : SceneTest
 	// and when open, saved open roads. The game starts on 3001, as a new game does.
 	void BuildMap (bool open)
 	{
-		if (game == null) {
+		if (game == null)
 			game = StartGame ();
-			game.CurrentLevel = DB.instance.GetCategory (4).items [0];
-		}
 		game.LoadWorldRoom ();
 		Sounds ("BusMove", "BusStop", "ButtonClick");
 		GameObject map = Make ("Map"), holder = Make ("Levels", map);
@@ -50,7 +48,6 @@ public class WorldMapTests : SceneTest
 	{
 		if (game == null)
 			game = StartGame ();
-		game.CurrentLevel = DB.instance.GetCategory (4).items [0];
 		game.LoadGameRoom ();
 		GameObject player = Make ("Player");
 		player.AddComponent<StateSwitcher> ();

@@ -54,7 +54,7 @@ public class MasterAudio : MonoBehaviour
 	public static void FadeSoundGroupToVolume (string group, float volume, float time) { MasterAudioGroup g = Group (group); if (g != null) g.FadeTo (volume, time); }
 
 	public static void PauseBus (string bus) { if (Instance != null) Instance.pausedBuses.Add (bus); }
-	/// <summary>As in Master Audio, this also unpauses the groups on the bus that were paused one by one.</summary>
+	/// <summary>The bus plays on with all its groups, those paused one by one included (the mini game pauses its song's group and resumes its bus).</summary>
 	public static void UnpauseBus (string bus)
 	{
 		if (Instance == null)
