@@ -351,6 +351,29 @@ public class TourBus : MonoBehaviour {
         SetPosition(GetEndPoint(level));
     }
 
+    /// <summary>
+    /// True when the seeded roads lead from the bus's level to the level, so FindPath finds a route.
+    /// </summary>
+    public bool Reaches(WorldMapLevel level)
+    {
+        List<int> reached = new List<int> { currentLevel.GetCode() };
+        for (int n = 0; n < reached.Count; n++)
+        {
+            if (!connectionList.ContainsKey(reached[n]))
+            {
+                continue;
+            }
+            foreach (int code in connectionList[reached[n]].path.Keys)
+            {
+                if (!reached.Contains(code))
+                {
+                    reached.Add(code);
+                }
+            }
+        }
+        return reached.Contains(level.GetCode());
+    }
+
     Vector3 GetEndPoint(WorldMapLevel level)
     {
         if(level == null)

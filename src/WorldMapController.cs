@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -38,27 +37,11 @@ public class WorldMapController : MonoBehaviour {
 	/// or one that no open road reaches, is left alone.
 	/// </summary>
 	public void DriveTo (WorldMapLevel level) {
-		if (level.IsDisabled() || !Reachable(level))
+		if (level.IsDisabled() || !tourBus.Reaches(level))
 			return;
 		tourBus.SetDestination(level, () => {
 			GameController.Instance.CurrentLevel = DB.instance.GetCategory((int)Categories.LEVELS).items.Find(i => i.code == level.GetCode());
 			GameController.Instance.GetSaveDataContainer().playerSaveData.lastPlayedLevel = level.GetCode();
 		});
-	}
-
-	/// <summary>True when open roads (those SeedConnectionList joins) lead from the current level to the level.</summary>
-	bool Reachable (WorldMapLevel level) {
-		List<string> reached = new List<string> { GameController.Instance.CurrentLevel.code.ToString() };
-		for (int n = 0; n < reached.Count; n++)
-			foreach (DBItem item in DB.instance.GetCategory((int)Categories.LEVELS).getItemsFromSubCategory(activeContinent.ID)) {
-				string[] required = item.GetItemType().levelRequirement.Split(',');
-				WorldMapLevel end = GetLevel(item.code);
-				for (int i = 0; i < required.Length; i++)
-					if (end != null && end.PathUnlocked(i) && (required[i] == reached[n] || item.code.ToString() == reached[n]))
-						foreach (string code in new[] { required[i], item.code.ToString() })
-							if (!reached.Contains(code))
-								reached.Add(code);
-			}
-		return reached.Contains(level.GetCode().ToString());
 	}
 }
