@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// The game-over screen: it counts the time, then waits while the menu HUD counts the coins; a tap skips the
 /// count.
