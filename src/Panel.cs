@@ -42,9 +42,14 @@ public class Panel : MonoBehaviour {
 
 	internal void Opened () {
 		SDLPanel_OnOpen();
+		SetHudLayout();
+		SelectLastChildElement();
+	}
+
+	/// <summary>Sets the menu HUD's title and buttons from the inspector values when the HUD sits over this panel.</summary>
+	internal void SetHudLayout () {
 		if (menuHud)
 			PanelsController.Instance.MenuHUD.SetMenuHud(true, hudTitle, hudOptions, hudPlay, hudBackstage, hudBack, false, false);
-		SelectLastChildElement();
 	}
 
 	internal void Closed () {

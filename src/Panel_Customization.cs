@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The customization shop: one category of items at a time in a grid the gamepad moves through. An item is
-/// buyable when the player can afford it and hasn't bought it (bought items are in the save's shoppedItems
-/// with a status other than 1, which stands for not bought yet). Swiping turns its pages while it is open.
+/// buyable when the player can afford it and its entry in the save's shoppedItems has status 1, not bought yet
+/// (bought items have another status). Swiping turns its pages while it is open.
 /// </summary>
 public class Panel_Customization : Panel {
 
@@ -17,7 +17,7 @@ public class Panel_Customization : Panel {
 			compareValue = GameController.Instance.GetPlayerCoins();
 		int amount = 0;
 		foreach (DBItem item in Utilities.GetCustomizationDBItems(GameController.Instance.GetPlayerGender())) {
-			if (item.subcategory != (int)type || IsBought(item.code))
+			if (item.subcategory != (int)type || !GameController.Instance.GetSaveDataContainer().playerSaveData.shoppedItems.Exists(s => s.code == item.code && s.status == 1))
 				continue;
 			if (ignorePrice || item.GetItemType().price <= compareValue)
 				amount++;

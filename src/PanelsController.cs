@@ -89,6 +89,9 @@ public class PanelsController : MonoBehaviour {
 		// The menu HUD sits over the panel below without closing it, so that panel is not opened again.
 		if (wasTop && top != null && panel != MenuHUD) {
 			top.gameObject.SetActive(true);
+			// The menu HUD shows again the layout of the panel it sits over.
+			if (top == MenuHUD && PanelStack.Count > 1)
+				PanelStack[PanelStack.Count - 2].SetHudLayout();
 			top.Opened();
 		}
 	}

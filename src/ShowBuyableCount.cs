@@ -174,6 +174,8 @@ public class ShowBuyableCount : MonoBehaviour {
             //Item is not bought yet
             if (s1.status != 1) { continue; }
 
+            if (current.GetItemType().price > compareValue) { continue; }
+
             ret++;
         }
 

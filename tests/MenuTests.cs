@@ -178,18 +178,22 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void BuyableCountersCountTheirSource ()
+	public void BuyableCountersCountAffordableItemsNotBoughtYet ()
 	{
 		BuildMenu (GameController.Scenes.Menu);
-		game.IncrementPlayerCoins (120);
-		panels.Upgrade.upgradePrices = new[] { 100, 200 };
-		game.GetSaveDataContainer ().playerSaveData.shoppedItems.Add (new ShoppedItemClass (1001, 1));
+		game.IncrementPlayerCoins (140);
+		panels.Upgrade.upgradePrices = new[] { 60, 90, 500 };
+		foreach (int[] item in new[] { new[] { 1001, 1 }, new[] { 1201, 1 }, new[] { 1401, 2 } })
+			game.GetSaveDataContainer ().playerSaveData.shoppedItems.Add (new ShoppedItemClass (item [0], item [1]));
 		ShowBuyableCount[] counters = {
-			Counter (ShowBuyableCount.Source.CustHats, false), Counter (ShowBuyableCount.Source.CustFaces, false), Counter (ShowBuyableCount.Source.Customization, false),
+			Counter (ShowBuyableCount.Source.CustFaces, false), Counter (ShowBuyableCount.Source.CustHats, false), Counter (ShowBuyableCount.Source.Customization, false),
 			Counter (ShowBuyableCount.Source.Upgrades, false), Counter (ShowBuyableCount.Source.Backstage, false), Counter (ShowBuyableCount.Source.CustHair, true) };
 		Host.Step ();
-		Assert.Equal (new[] { "1", "1", "2", "1", "2", "0" }, System.Array.ConvertAll (counters, c => c.transform.Find ("Label").GetComponent<UILabel> ().text));
+		Assert.Equal (new[] { "1", "0", "1", "2", "3", "0" }, System.Array.ConvertAll (counters, c => c.transform.Find ("Label").GetComponent<UILabel> ().text));
 		Assert.False (counters [5].gameObject.activeSelf);
+		game.GetSaveDataContainer ().playerSaveData.shoppedItems.RemoveAt (2);
+		counters [2].UpdateCount ();
+		Assert.Equal ("1", counters [2].GetComponentInChildren<UILabel> ().text);
 		Assert.True (counters [0].IsTweening ());
 
 		counters [0].AllowTween (false);
@@ -352,13 +356,21 @@ public class MenuTests : SceneTest
 	public void HudStaysUnderTheShopAndOpensAgain ()
 	{
 		BuildMenu (GameController.Scenes.Menu);
+		Panel menu = panels.MainMenu, shop = panels.InApp;
+		menu.menuHud = menu.hudOptions = menu.hudPlay = menu.hudBackstage = shop.menuHud = shop.hudBack = true;
+		menu.hudTitle = "T_MENU_PLAY";
+		shop.hudTitle = "T_MENU_SHOP";
+		hud.lastChildElement = hud.transform.Find ("HUD_Button_Play").GetComponent<GPSelectableElement> ();
 		Host.Step ();
 		Click ("HUD_Button_Shop", "Button_InApp");
 		Assert.Same (panels.InApp, panels.getTopPanel ());
 		Assert.True (hud.gameObject.activeSelf);
 		Click ("HUD_Button_Back", "Button_Back");
-		Assert.Same (hud, panels.getTopPanel ());
+		Assert.Equal (new Panel[] { menu, hud }, panels.PanelStack);
 		Assert.True (System.Array.TrueForAll (hud.colliders, c => c.enabled));
+		Assert.Equal ("Play", hud.transform.Find ("HUD_Title/Label").GetComponent<UILabel> ().text);
+		Assert.False (hud.transform.Find ("HUD_Button_Back").gameObject.activeSelf);
+		Assert.True (panels.GamepadController.lastSelectedElement.gameObject.activeInHierarchy);
 	}
 
 	[Fact]
@@ -377,16 +389,5 @@ public class MenuTests : SceneTest
 			Host.Step ();
 		}
 		Assert.Equal (GameController.Scenes.Menu, game.sceneLoaded);
-	}
-
-	[Fact]
-	public void BoughtItemsAreNotCounted ()
-	{
-		BuildMenu (GameController.Scenes.Menu);
-		game.IncrementPlayerCoins (120);
-		game.GetSaveDataContainer ().playerSaveData.shoppedItems.Add (new ShoppedItemClass (1401, 2));
-		ShowBuyableCount hats = Counter (ShowBuyableCount.Source.CustHats, false), backstage = Counter (ShowBuyableCount.Source.Backstage, false);
-		Host.Step ();
-		Assert.Equal ("0 0", hats.GetComponentInChildren<UILabel> ().text + " " + backstage.GetComponentInChildren<UILabel> ().text);
 	}
 }
