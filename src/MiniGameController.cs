@@ -262,6 +262,9 @@ public class MiniGameController : MonoBehaviour {
 
 					if (GameController.Instance.GetSaveDataContainer().playerSaveData.miniGameFirstRun) {
 							gameState = GameState.Introduction;
+							// The info panel sits on the stack over the interface until its OK.
+							PanelsController.Instance.OpenPanel(infoPanel.GetComponent<Panel>(), true);
+							GPHighlightDefault();
 					} else {
 							gameState = GameState.Menu;
 					}
@@ -761,6 +764,8 @@ public class MiniGameController : MonoBehaviour {
 			GameController.Instance.miniGameCompleted = true;
 			GameController.Instance.lastScene = GameController.Scenes.MiniGame;
 			GameController.Instance.PopTrackedView();
+			// Quitting from the pause sets the stopped clock running again.
+			Time.timeScale = 1.0f;
 
 			GameController.Instance.LoadGameRoom();
 	}

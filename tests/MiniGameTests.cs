@@ -7,6 +7,7 @@ public class MiniGameTests : SceneTest
 	GameController game;
 	MiniGameController mini;
 	Panel_MiniGame ui;
+	Panel_Infotext info;
 	Sprite gold = new Sprite (), full = new Sprite ();
 
 	// The mini-game scene: the guitar with its neon, hand, gauge and strings, the counters, the panels,
@@ -65,7 +66,10 @@ public class MiniGameTests : SceneTest
 		mini = root.AddComponent<MiniGameController> ();
 		mini.patternManager = root.AddComponent<MiniGamePatternManager> ();
 		mini.patternManager.coinTimes = coinTimes;
-		Host.Set (mini, "infoPanel", Make ("InfoPanel").AddComponent<Panel_Infotext> ().gameObject);
+		info = Make ("InfoPanel").AddComponent<Panel_Infotext> ();
+		info.gameObject.SetActive (false);
+		info.defaultElement = Make ("OK", info.gameObject).AddComponent<GPSelectableElement> ();
+		Host.Set (mini, "infoPanel", info.gameObject);
 		Host.Set (mini, "layerLabel_1", Make ("Label1").AddComponent<MeshRenderer> ());
 		Host.Set (mini, "layerLabel_2", Make ("Label2").AddComponent<MeshRenderer> ());
 		Host.Set (mini, "coinGold", gold);
@@ -95,11 +99,13 @@ public class MiniGameTests : SceneTest
 		BuildMiniGame (true, 1.8f, 2.3f, 2.8f, 3.3f, 3.8f, 4.3f);
 		Assert.Single (Object.FindObjectsOfType<MiniGameCoin> ());
 		Assert.Equal (MiniGameController.GameState.Introduction, mini.gameState);
+		Assert.Equal (new Panel[] { ui, info }, PanelsController.Instance.PanelStack);
+		Assert.True (info.gameObject.activeSelf && info.defaultElement.IsSelected ());
 		Host.Run (1f);
 		Press ();
 		Assert.Equal (0, Plays ("LeadGuitar"));
 		mini.Button_InfoOK ();
-		Assert.False (mini.blockInput || game.GetSaveDataContainer ().playerSaveData.miniGameFirstRun);
+		Assert.False (mini.blockInput || game.GetSaveDataContainer ().playerSaveData.miniGameFirstRun || info.gameObject.activeSelf);
 
 		Press ();
 		Assert.Equal (1, Plays ("LeadGuitar"));
@@ -139,6 +145,7 @@ public class MiniGameTests : SceneTest
 	public void PauseFreezesAndContinueCountsDown ()
 	{
 		BuildMiniGame (false, 2f, 2.5f, 3f);
+		Assert.False (info.gameObject.activeSelf);
 		Host.Run (1f);
 		mini.PauseGame ();
 		Assert.Equal (1f, Time.timeScale);
@@ -163,5 +170,9 @@ public class MiniGameTests : SceneTest
 		int samples = mini.song.GetTimeSamples ();
 		Host.Step ();
 		Assert.True (mini.song.GetTimeSamples () > samples && !MasterAudio.IsBusPaused ("MINIGAME_GUITAR"));
+
+		mini.PauseGame ();
+		mini.Button_Quit ();
+		Assert.Equal (1f, Time.timeScale);
 	}
 }

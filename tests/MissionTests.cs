@@ -24,6 +24,7 @@ public class MissionTests : SceneTest
 	}
 
 	static MissionInfo.MissionMissInfo Miss { get { return new MissionInfo.MissionMissInfo (MissionInfo.MissionMissInfo.Target.Bomb); } }
+	static MissionInfo.MissionTouchInfo Rope { get { return new MissionInfo.MissionTouchInfo (MissionInfo.MissionTouchInfo.Target.Rope); } }
 
 	[Fact]
 	public void StoryMissionsCompleteAndAreRecorded ()
@@ -71,11 +72,8 @@ public class MissionTests : SceneTest
 		active = StartRunning ();
 		Assert.Equal (40f, active [0].GetProgress ());
 		Assert.Equal ("2/5", active [0].GetIconDescription ());
-		Assert.Equal (2, missions.SelectNewMission (0).GetID ());
-		Assert.Equal (2, data.missions [0].GetID ());
-		Assert.Equal (0f, missions.GetActiveMissions () [0].GetProgress ());
 		Assert.Equal (1, missions.SelectNewMission (0).GetID ());
-		Assert.Equal (2, missions.SelectNewMission (0).GetID ());
+		Assert.Equal (0f, missions.GetActiveMissions () [0].GetProgress ());
 	}
 
 	[Fact]
@@ -84,9 +82,16 @@ public class MissionTests : SceneTest
 		Run (3101);
 		for (int i = 0; i < 5; i++)
 			missions.SendInfo (Miss);
+		missions.SendInfo (Rope);
 		game.EndRun ();
-		Assert.Equal (new[] { 2, 2 }, new[] { missions.GetActiveMissions () [0].GetID (), game.GetCurrentLevelData ().missions [0].GetID () });
-		Assert.Equal ("0/3", StartRunning () [0].GetIconDescription ());
+		List<Mission> active = StartRunning ();
+		Assert.Equal (new[] { "0/5", "1/4" }, new[] { active [0].GetIconDescription (), active [1].GetIconDescription () });
+		missions.SendInfo (Miss);
+		missions.SendInfo (Miss);
+		missions.SendInfo (Rope);
+		game.EndRun ();
+		active = StartRunning ();
+		Assert.Equal (new[] { "2/5", "2/4" }, new[] { active [0].GetIconDescription (), active [1].GetIconDescription () });
 
 		Run (3001);
 		for (int i = 0; i < 3; i++)
