@@ -218,7 +218,7 @@ public class GPSelectableElement : MonoBehaviour {
 		
 		//when having a button (for example TAB) with fix press state then use this on focus chance:
 		//^the button stays pressed even if the player selects another button
-		if(uibutton!=null && uibutton.state!=UIButtonColor.State.Normal && KeepSelectedOnFocusChange){
+		if(uibutton!=null && uibutton.state!=UIButtonColor.State.Normal && !KeepSelectedOnFocusChange){
 			uibutton.SetState(UIButtonColor.State.Normal,false);
 		}
 

@@ -28,7 +28,8 @@ public class GameNotification : MonoBehaviour {
     private TweenOffset tween;
     private float timer;
     /// <summary>
-    /// State 1 means ready to show the next message, and state 2 means a message is sliding in.
+    /// State 1 means ready to show the next message, and state 2 means a message is sliding in or
+    /// showing.
     /// </summary>
     private int state; //0 nothing, 1 anim start 2 anim end
     private Queue<string> queue;
@@ -85,19 +86,20 @@ public class GameNotification : MonoBehaviour {
         {
             tween.PlayReverse();
             timer = -1;
+            state = 1;
         }
 	}
 
     /// <summary>
     /// Expected to be called when the tween finishes. After the slide-in, it schedules the
-    /// slide-out for 2 seconds later; after the slide-out, it shows the next queued message.
+    /// slide-out for 2 seconds later, when the next message may show; after the slide-out, it
+    /// shows the next queued message.
     /// </summary>
     public void TweenDone()
     {
         if (state == 2)
         {
             timer = Time.time + 2f;
-            state = 1;
         }
         else if (state == 1)
         {

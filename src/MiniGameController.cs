@@ -231,7 +231,7 @@ public class MiniGameController : MonoBehaviour {
 					UpdateCoinSpawnTime();
 					ScaleGuitar();
 
-					if(GameController.Instance.AudioController == null){
+					if(GameController.Instance.AudioController != null){
 							GameController.Instance.AudioController.Init();
 					}	
 					AudioController.Instance.SetBusVolume(AudioBus.MINIGAME_GUITAR, 0);

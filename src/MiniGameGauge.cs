@@ -22,11 +22,13 @@ public class MiniGameGauge : MonoBehaviour {
 	}
 	
 	public void SetPercentage(float percentage, bool instant = false) {
-		lastPercentage = this.percentage;
-		// Values are clamped to 0 to 100. The instant path writes the unclamped argument.
+		// Values are clamped to 0 to 100. The instant path also sets the shown value, so Update
+		// does not ease it; otherwise Update eases on from the value shown now.
 		this.percentage = Mathf.Clamp(percentage, 0.0f, 100.0f);
-		if(instant)
-			myRenderer.material.SetFloat("_Cutoff", AlphaCorrectedValue(percentage));
+		if(instant){
+			lastPercentage = this.percentage;
+			myRenderer.material.SetFloat("_Cutoff", AlphaCorrectedValue(this.percentage));
+		}
 	}
 	
 	private float AlphaCorrectedValue(float value){

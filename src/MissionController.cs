@@ -365,7 +365,7 @@ public class MissionController : MonoBehaviour {
             if (progObj != null && progObj.Count > 0)
             {
                 // Entry 0 must be a boxed float or this cast throws.
-                mis.SetProgress((float)progObj[0]);
+                mis.SetProgress((float)progObj[0], false);
                 progObj.RemoveAt(0);
             }
             

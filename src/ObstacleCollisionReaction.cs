@@ -19,13 +19,16 @@ public class ObstacleCollisionReaction : MonoBehaviour
 	
 	void OnEnable()
 	{
-		// Pooled obstacles start still and kinematic, so a previous SmashAway does not carry over.
+		// Pooled obstacles start still, kinematic and hittable, so a previous SmashAway does not
+		// carry over.
 		if(GetComponent<Rigidbody2D>() != null)
 		{
 			rigidbody2D.isKinematic = true;
 			rigidbody2D.velocity = new Vector2(0,0);
 			rigidbody2D.angularVelocity = 0;
 		}
+		if(collider2D != null)
+			collider2D.enabled = true;
 
 		shake = false;
 		moveDir = true;
@@ -121,6 +124,7 @@ public class ObstacleCollisionReaction : MonoBehaviour
 	void StopShake()
 	{
 		shake = false;
+		transform.localPosition = new Vector3(xOffset, transform.localPosition.y, transform.localPosition.z);
 		wobbleSpeed = wobbleIntensity;
 		value = wobbleAmplitude/2;
 		amp = wobbleAmplitude;

@@ -131,7 +131,7 @@ public class Panel_MenuHUD : Panel
 
 	public void GPLeaveMenuHUDPanel()
 	{
-		if ( this == PanelsController.Instance.HallOfFame )
+		if ( PanelsController.Instance.getTopPanel() == PanelsController.Instance.HallOfFame )
 		{
 			( (Panel_HallOfFame)PanelsController.Instance.HallOfFame ).BlockScrolling( false );
 		}
@@ -576,7 +576,7 @@ public class Panel_MenuHUD : Panel
 	{
 		if ( this.backstageCounter )
 		{
-			this.backstageCounter.UpdateCount( -1 );
+			this.backstageCounter.UpdateCount( comparevalue );
 		}
 	}
 

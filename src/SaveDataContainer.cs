@@ -60,15 +60,17 @@ public class SaveDataContainer
     {
         try
         {
-            if (File.Exists(filename))
-                File.Delete(filename);
-
-            using (FileStream streamWrite = File.Open(filename, FileMode.Create))
+            // Written beside the old file first, so a failed write leaves the old save in place.
+            using (FileStream streamWrite = File.Open(filename + ".tmp", FileMode.Create))
             using (CryptoStream cryptStream = new CryptoStream(streamWrite, key.CreateEncryptor(rgbKey, rgbIV), CryptoStreamMode.Write))
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(SaveDataContainer));
                 serializer.Serialize(cryptStream, obj);
             }
+
+            if (File.Exists(filename))
+                File.Delete(filename);
+            File.Move(filename + ".tmp", filename);
         }
         catch (Exception e)
         {

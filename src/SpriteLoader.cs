@@ -59,7 +59,7 @@ public class SpriteLoader  {
 
 				for(int i =0; i < arr.Length;i++)
 				{
-					if(arr[i].name == spriteName)
+					if(arr[i].name.Split('.')[0] == spriteName)
 					{
 						return arr[i];
 					}

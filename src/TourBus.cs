@@ -326,7 +326,7 @@ public class TourBus : MonoBehaviour {
                     else
                     {                        
                         List<PathStruct> newPath = new List<PathStruct>(currentPath);
-                        newPath.Add(new PathStruct(lvl.GetCode(), connectionList[lvl.GetCode()].path[levelReq].path, connectionList[lvl.GetCode()].path[levelReq].reverse));
+                        newPath.Add(new PathStruct(levelReq, connectionList[lvl.GetCode()].path[levelReq].path, connectionList[lvl.GetCode()].path[levelReq].reverse));
                         GetPathIds(newPath, WorldMapController.Instance.GetLevel(levelReq), target, i, startID);                        
                     }
                 }

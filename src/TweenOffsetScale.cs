@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[AddComponentMenu("NGUI/Tween/Offset")]
+[AddComponentMenu("NGUI/Tween/Offset Scale")]
 public class TweenOffsetScale : UITweener
 {
 	public Vector2 from;
@@ -28,7 +28,7 @@ public class TweenOffsetScale : UITweener
         {
             if (AnchorRect != null)
             {
-                return new Vector2(AnchorRect.leftAnchor.relative - myAnchorValues.leftAnchorVal, AnchorRect.topAnchor.relative - myAnchorValues.topAnchorVal);
+                return new Vector2((myAnchorValues.leftAnchorVal - AnchorRect.leftAnchor.relative) * 2f, (AnchorRect.topAnchor.relative - myAnchorValues.topAnchorVal) * 2f);
             }
             return Vector2.zero;
         }

@@ -58,6 +58,7 @@ public class Vignette : MonoBehaviour {
         {
             sRenderer.color = new Color(sRenderer.color.r, sRenderer.color.g, sRenderer.color.b, newAlpha);
             counter = 0;
+            lerp = false;
         }
         else
         {
@@ -65,7 +66,7 @@ public class Vignette : MonoBehaviour {
             lerp = true;
             counter = time;
             this.newAlpha = Mathf.Clamp(newAlpha, 0, origAlpha);
-            this.newAlpha = Mathf.Clamp(newAlpha, 0, 1);
+            this.newAlpha = Mathf.Clamp(this.newAlpha, 0, 1);
             oldAlpha = sRenderer.color.a;   
         }
     }

@@ -54,6 +54,12 @@ public class DataTests : SceneTest
 		Assert.Equal (10, loaded.achievementSaveData.achievements [0].Goal);
 		Assert.Equal (new[] { true, false }, loaded.levelSaveData [0].unlockedPaths);
 
+		// A save that cannot be written keeps the old file.
+		save.playerSaveData.coins = 5;
+		save.missionSaveData.Save (new List<MissionSaveData.MissionSaveItem> { new MissionSaveData.MissionSaveItem { priority = new MissionPriority (7, 2f), progression = new List<object> { Vector2.zero } } });
+		save.Save (path);
+		Assert.Equal (120, SaveDataContainer.Load (path).playerSaveData.coins);
+
 		File.WriteAllText (path, "not a save");
 		Assert.Null (SaveDataContainer.Load (path));
 		Assert.NotEmpty (Host.log);
@@ -63,7 +69,7 @@ public class DataTests : SceneTest
 	public void SpriteLoaderFindsPageSprites ()
 	{
 		SpriteLoader.Flush ();
-		Assert.Equal ("spr_Hair02.png", SpriteLoader.GetSprite ("Customization", "spr_Hair02.png", true).name);
+		Assert.Equal ("spr_Hair02.png", SpriteLoader.GetSprite ("Customization", "spr_Hair02", true).name);
 		Assert.False (SpriteLoader.SpriteExists ("Customization", "spr_Hair02"));
 		Assert.Equal ("spr_Hair01.png", SpriteLoader.GetSprite ("Customization", "spr_Hair01").name);
 		Assert.True (SpriteLoader.SpriteExists ("Customization", "spr_Hair02"));

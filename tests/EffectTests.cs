@@ -42,6 +42,11 @@ public class EffectTests : SceneTest
 		Host.Run (0.6f);
 		Assert.Equal (0.8f, sprite.color.a, 4);
 		Assert.False (vignette.lerp);
+		vignette.SetAlpha (0.3f, 1f, false);
+		Host.Run (0.2f);
+		vignette.SetAlpha (0.1f, 0f, true);
+		Host.Run (0.2f);
+		Assert.Equal (0.1f, sprite.color.a);
 
 		sprite.transform.localScale = new Vector3 (1, 2, 1);
 		vignette.AdjustAspect ();
@@ -97,6 +102,9 @@ public class EffectTests : SceneTest
 		Assert.False (body.isKinematic);
 		Assert.False (col.enabled);
 		Assert.Equal (2f / Time.deltaTime, body.force.x, 2);
+		go.SetActive (false);
+		go.SetActive (true);
+		Assert.True (col.enabled && body.isKinematic);
 	}
 
 	[Fact]

@@ -21,10 +21,14 @@ public class InterfaceTests : SceneTest
 		Assert.Equal ("first", label.text);
 		Host.Run (0.6f);
 		Assert.Equal (0.78f, widget.topAnchor.relative, 3);
+		note.Show ("third");
+		Assert.Equal ("first", label.text);
 		Host.Run (2f);
 		Assert.Equal ("first", label.text);
 		Host.Run (0.6f);
 		Assert.Equal ("second", label.text);
+		Host.Run (3.2f);
+		Assert.Equal ("third", label.text);
 		Assert.True (tween.enabled);
 	}
 

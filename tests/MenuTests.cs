@@ -380,14 +380,21 @@ public class MenuTests : SceneTest
 		GPSelectableElement play = hud.transform.Find ("HUD_Button_Play").GetComponent<GPSelectableElement> ();
 		play.RIGHT = hud.transform.Find ("HUD_Button_Backstage").GetComponent<GPSelectableElement> ();
 		play.RIGHT.GetComponent<UIButton> ().onClick.Add (new EventDelegate (hud, "Button_Backstage"));
+		play.NotifyOnGamepadDOWN = new EventDelegate (hud, "GPLeaveMenuHUDPanel");
 		hud.lastChildElement = play;
+		Panel_HallOfFame fame = Make ("HallOfFame", panels.gameObject).AddComponent<Panel_HallOfFame> ();
+		fame.scrollView = Make ("Scroll", fame.gameObject).AddComponent<UIScrollView> ();
+		fame.scrollView.enabled = false;
+		panels.HallOfFame = fame;
 		Host.Step ();
-		foreach (KeyCode key in new[] { KeyCode.RightArrow, KeyCode.JoystickButton0 }) {
+		panels.OpenPanel (fame, true);
+		foreach (KeyCode key in new[] { KeyCode.DownArrow, KeyCode.RightArrow, KeyCode.JoystickButton0 }) {
 			Host.SetKey (key, true);
 			Host.Step ();
 			Host.SetKey (key, false);
 			Host.Step ();
 		}
+		Assert.True (fame.scrollView.enabled);
 		Assert.Equal (GameController.Scenes.Menu, game.sceneLoaded);
 	}
 }

@@ -85,7 +85,15 @@ public class MiniGamePartTests : SceneTest
 		Assert.InRange (material.GetFloat ("_Cutoff"), 0f, 0.01f);
 
 		gauge.SetPercentage (40f, true);
+		Host.Step ();
 		Assert.Equal (0.6f, material.GetFloat ("_Cutoff"), 4);
+		// A new target while easing eases on from the value shown.
+		gauge.SetPercentage (100f);
+		Host.Step ();
+		float shown = material.GetFloat ("_Cutoff");
+		gauge.SetPercentage (0f);
+		Host.Step ();
+		Assert.InRange (material.GetFloat ("_Cutoff"), shown, 0.6f);
 	}
 
 	[Fact]

@@ -16,6 +16,7 @@ public class MiniGameTests : SceneTest
 	{
 		game = StartGame ();
 		game.GetSaveDataContainer ().playerSaveData.miniGameFirstRun &= firstRun;
+		game.GetSaveDataContainer ().playerSaveData.sound [1] = 0.5f;
 		game.LoadMiniGameRoom ();
 		Sounds ("LeadGuitar", "StringBreak", "CrowdDeath", "CrowdAtmo", "CrowdCheer", "ButtonClick", "MusicMiniGame");
 		MasterAudio.Instance.transform.Find ("LeadGuitar").GetComponent<MasterAudioGroup> ().busName = "MINIGAME_GUITAR";
@@ -146,6 +147,7 @@ public class MiniGameTests : SceneTest
 	{
 		BuildMiniGame (false, 2f, 2.5f, 3f);
 		Assert.False (info.gameObject.activeSelf);
+		Assert.Equal (0.5f, MasterAudio.GetBusVolume ("MUSIC"));
 		Host.Run (1f);
 		mini.PauseGame ();
 		Assert.Equal (1f, Time.timeScale);

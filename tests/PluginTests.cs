@@ -79,6 +79,11 @@ public class PluginTests : SceneTest
 		Assert.Equal ("d", Utility.GetStringProperty ("none", data, "d"));
 		Assert.Equal (new[] { 12, 7, 7 }, new[] { Utility.GetIntegerProperty ("count", data, 7), Utility.GetIntegerProperty ("bad", data, 7), Utility.GetIntegerProperty ("none", data, 7) });
 		Assert.Equal (new[] { 0.5f, 2f }, new[] { Utility.GetFloatProperty ("ratio", data, 2f), Utility.GetFloatProperty ("bad", data, 2f) });
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo ("de-DE");
+		float ratio = Utility.GetFloatProperty ("ratio", data, 2f);
+		System.Globalization.CultureInfo.CurrentCulture = culture;
+		Assert.Equal (0.5f, ratio);
 		Assert.Equal (new[] { true, false, true }, new[] { Utility.GetBooleanProperty ("flag", data, false), Utility.GetBooleanProperty ("bad", data, false), Utility.GetBooleanProperty ("none", data, true) });
 	}
 }

@@ -39,7 +39,7 @@ public class Utility
     if ( protocolString == null ) return defaultValue;
     float floatValue = 0.0f;
     try {
-      floatValue = Convert.ToSingle( protocolString );
+      floatValue = Convert.ToSingle( protocolString, System.Globalization.CultureInfo.InvariantCulture );
     }
     catch ( Exception ) {
       floatValue = defaultValue;
