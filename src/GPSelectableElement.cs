@@ -134,12 +134,12 @@ public class GPSelectableElement : MonoBehaviour {
 
 			}else{	
 	            // maybe worldMapButton
-	            var wmb = GetComponent<WorldMapButton>();
-	            if (wmb != null) {
+	            var worldMapButton = GetComponent<WorldMapButton>();
+	            if (worldMapButton != null) {
 	                // The world map button is only triggered while no UIButton press is in
 	                // progress.
 	                if (!UIButton.buttonIsPressed)
-	                    wmb.OnMouseUpAsButton();
+	                    worldMapButton.OnMouseUpAsButton();
 	            }
 	        }
 		}
@@ -214,12 +214,12 @@ public class GPSelectableElement : MonoBehaviour {
 		}
 
 
-		var uibutton=GetComponent<UIButton>();
+		var uiButton=GetComponent<UIButton>();
 		
 		//when having a button (for example TAB) with fix press state then use this on focus chance:
 		//^the button stays pressed even if the player selects another button
-		if(uibutton!=null && uibutton.state!=UIButtonColor.State.Normal && !KeepSelectedOnFocusChange){
-			uibutton.SetState(UIButtonColor.State.Normal,false);
+		if(uiButton!=null && uiButton.state!=UIButtonColor.State.Normal && !KeepSelectedOnFocusChange){
+			uiButton.SetState(UIButtonColor.State.Normal,false);
 		}
 
 		if (GetComponent<WorldMapLevel>() != null) {
@@ -263,8 +263,8 @@ public class GPSelectableElement : MonoBehaviour {
 
 		// A neighbour that is a disabled world map level counts as having no neighbour.
 		if (ret!=null) {
-            var wml = ret.GetComponent<WorldMapLevel>();
-			if (wml != null && wml.IsDisabled())
+            var worldMapLevel = ret.GetComponent<WorldMapLevel>();
+			if (worldMapLevel != null && worldMapLevel.IsDisabled())
 				return null;
 		}
 

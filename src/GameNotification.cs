@@ -31,7 +31,7 @@ public class GameNotification : MonoBehaviour {
     /// State 1 means ready to show the next message, and state 2 means a message is sliding in or
     /// showing.
     /// </summary>
-    private int state; //0 nothing, 1 anim start 2 anim end
+    private int state;
     private Queue<string> queue;
 	private UILabel description;
 
@@ -51,9 +51,9 @@ public class GameNotification : MonoBehaviour {
 	}
 	
 
-	public void Show (string description)
+	public void Show (string message)
 	{
-		queue.Enqueue(description);
+		queue.Enqueue(message);
 
 		PlayNoti();
 	}

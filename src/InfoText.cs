@@ -23,16 +23,16 @@ public class InfoText : MonoBehaviour {
 
     private string GetPluginDisclaimer() {
         string ret = string.Empty;
-        List<string> mList = new List<string>();
+        List<string> disclaimerKeys = new List<string>();
         foreach (var plugin in galrerel.PluginRegistry.GetRegisteredPlugins()) {
             string disclaimer = plugin.DisclaimerMacro;
             // Plugins that share a disclaimer key show it only once, and empty keys are skipped.
-            if (!string.IsNullOrEmpty(disclaimer) && !mList.Contains(disclaimer))
-                mList.Add(disclaimer);
+            if (!string.IsNullOrEmpty(disclaimer) && !disclaimerKeys.Contains(disclaimer))
+                disclaimerKeys.Add(disclaimer);
         }
 
         bool first = true;
-        foreach (var part in mList) {
+        foreach (var part in disclaimerKeys) {
             // The blank line only goes between entries, so there is no trailing separator; with no
             // disclaimers the result is empty.
             if (!first)

@@ -284,48 +284,48 @@ public class MissionController : MonoBehaviour {
             int saveIndex = lData.missions.FindIndex(x => x.GetID() == id);
             lData.missions[saveIndex].priority.availability = false;
 
-            AchievementController.instance.SendInfo(new AchievementInfo.AchievementSendInfo(AchievementInfo.AchievementSendInfo.Target.MissionCompleted, (float)id));
+            AchievementController.instance.SendInfo(new AchievementInfo.AchievementSendInfo(AchievementInfo.AchievementSendInfo.Target.MissionCompleted, id));
         }
     }
 
-    public Mission SelectNewMission(int id)
+    public Mission SelectNewMission(int slot)
     {
         // The outgoing mission is cleared and saved before its slot and save item are replaced.
-        if (activeMissions[id] != null)
+        if (activeMissions[slot] != null)
         {
-            activeMissions[id].ClearMission();
-            SaveMission(activeMissions[id]);
+            activeMissions[slot].ClearMission();
+            SaveMission(activeMissions[slot]);
         }
 
-        activeMissions[id] = PickNewMission(id);
-        lData.missions[id] = GetNewSaveItem(activeMissions[id].GetID());        
+        activeMissions[slot] = PickNewMission(slot);
+        lData.missions[slot] = GetNewSaveItem(activeMissions[slot].GetID());        
         
-        return activeMissions[id];
+        return activeMissions[slot];
     }
 
-    Mission PickNewMission(int id)
+    Mission PickNewMission(int slot)
     {
         // Highest priority wins, and ties keep the earliest entry. Example: A (prio 5, steps 2)
         // and B (prio 4, steps 3). A is picked, so A becomes 0 and B becomes 7.
         int index = 0;
         float maxPrio = 0f;
-        for (int i = 0; i < endlessLevelMissions[id].Count; i++)
+        for (int i = 0; i < endlessLevelMissions[slot].Count; i++)
         {
-            if (endlessLevelMissions[id][i].prio > maxPrio)
+            if (endlessLevelMissions[slot][i].prio > maxPrio)
             {
                 index = i;
-                maxPrio = endlessLevelMissions[id][i].prio;
+                maxPrio = endlessLevelMissions[slot][i].prio;
             }
         }
         
-        foreach(EndlessLevelMission eMission in endlessLevelMissions[id])
+        foreach(EndlessLevelMission eMission in endlessLevelMissions[slot])
         {
             eMission.prio += eMission.mission.prioritySteps;
         }
 
-        endlessLevelMissions[id][index].prio = 0;
+        endlessLevelMissions[slot][index].prio = 0;
 
-        return PickMission(endlessLevelMissions[id][index].mission.missionID, endlessLevelMissions[id][index].mission.xValue);
+        return PickMission(endlessLevelMissions[slot][index].mission.missionID, endlessLevelMissions[slot][index].mission.xValue);
     }
 
     MissionSaveData.MissionSaveItem GetNewSaveItem(int id)
@@ -355,8 +355,8 @@ public class MissionController : MonoBehaviour {
         if (lData != null)
         {
             List<object> progObj = new List<object>();
-            var progression = lData.missions.Find(x => x.GetID() == id);
-            List<object> missionProgress = progression != null ? progression.progression : null;
+            var saveItem = lData.missions.Find(x => x.GetID() == id);
+            List<object> missionProgress = saveItem != null ? saveItem.progression : null;
             if(missionProgress != null)
             {
                 progObj = new List<object>(missionProgress);

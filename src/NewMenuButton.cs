@@ -9,10 +9,10 @@ public class NewMenuButton : MonoBehaviour {
     [SerializeField]
     private GameObject pause;
     
-    public void OnClick(String name)
+    public void OnClick(String buttonName)
     {
         // Any name other than Options_button acts as resume: options is shown and pause is hidden.
-        if (name == "Options_button")
+        if (buttonName == "Options_button")
         {
             option.SetActive(false);
             pause.SetActive(true);

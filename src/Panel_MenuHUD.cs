@@ -200,20 +200,20 @@ public class Panel_MenuHUD : Panel
 
 			// Lerp from the old value to the current total by elapsed fraction. Example: old 100,
 			// new 200, counter 0.425 of time 0.85 gives 150.
-			int temp = Mathf.RoundToInt( Mathf.Lerp( this.oldCoinValue, newValue, this.counter / this.time ) );
+			int shownCoins = Mathf.RoundToInt( Mathf.Lerp( this.oldCoinValue, newValue, this.counter / this.time ) );
 
 			// int.Parse throws if the label holds non-numeric text, so the label must only ever be
 			// written with integer strings.
-			if ( int.Parse( this.coinCounterLabel.text ) != temp )
+			if ( int.Parse( this.coinCounterLabel.text ) != shownCoins )
 			{
 				AudioController.Instance.PlaySound( SoundClip.CoinCollect );
 			}
 
-			this.coinCounterLabel.text = temp.ToString();
+			this.coinCounterLabel.text = shownCoins.ToString();
 
 			if ( GameController.Instance.sceneLoaded == GameController.Scenes.Menu )
 			{
-				this.UpdateBuyableCounter( temp );
+				this.UpdateBuyableCounter( shownCoins );
 			}
 		}
 	}
@@ -297,14 +297,9 @@ public class Panel_MenuHUD : Panel
 
 	public bool HasTitleChanged( string currentTitle )
 	{
-		bool retVal = false;
 		// Compares against the localised text, so the same key always counts as unchanged whatever
 		// the language.
-		if ( this.TitleText.text != Language.Get( currentTitle ) )
-		{
-			retVal = true;
-		}
-		return retVal;
+		return this.TitleText.text != Language.Get( currentTitle );
 	}
 
 	public void SetTitle(string title)
@@ -316,12 +311,12 @@ public class Panel_MenuHUD : Panel
 	/// Sets the menu_ HUD.
 	/// </summary>
 	/// <param name="active">If set to <c>true</c> active.</param>
-	/// <param name="STittle">S tittle.</param>
+	/// <param name="title">Title key.</param>
 	/// <param name="Options">If set to <c>true</c> options.</param>
 	/// <param name="Play">If set to <c>true</c> play.</param>
-	/// <param name="bStage">If set to <c>true</c> b stage.</param>
+	/// <param name="backstage">If set to <c>true</c> backstage.</param>
 	/// <param name="backbutton">If set to <c>true</c> backbutton.</param>
-	public void SetMenuHud( bool active, string STittle, bool Options, bool Play, bool bStage, bool backbutton, bool disable, bool disableCounter , bool useMissionsButton = false)
+	public void SetMenuHud( bool active, string title, bool Options, bool Play, bool backstage, bool backbutton, bool disable, bool disableCounter , bool useMissionsButton = false)
 	{
 		// With an empty panel stack nothing is changed, not even this panel's active state.
 		if ( PanelsController.Instance.PanelStack.Count == 0 )
@@ -374,7 +369,7 @@ public class Panel_MenuHUD : Panel
 
 		// Taken before the title text is rewritten below; afterwards the comparison would always
 		// report no change, and the button entry tweens would never replay.
-		bool changed = HasTitleChanged( STittle );
+		bool changed = HasTitleChanged( title );
 
 		if ( active && GameController.Instance.sceneLoaded == GameController.Scenes.Menu )
 		{
@@ -382,8 +377,8 @@ public class Panel_MenuHUD : Panel
 		}
 
 		// An empty title hides both the title and its divider line.
-		this.Line.SetActive( STittle != string.Empty );
-		this.Title.SetActive( STittle != string.Empty );
+		this.Line.SetActive( title != string.Empty );
+		this.Title.SetActive( title != string.Empty );
 
 		if ( disableCounter )
 		{
@@ -407,18 +402,18 @@ public class Panel_MenuHUD : Panel
 			// revive panel or the universal score state is showing, so the HUD re-enters over
 			// those screens.
 			if ( PanelsController.Instance.Revive.gameObject.activeInHierarchy ||
-				this.TitleText.text != Language.Get( STittle ) ||
+				this.TitleText.text != Language.Get( title ) ||
 				( PanelsController.Instance.Score.gameObject.activeInHierarchy && PanelsController.Instance.Score.scoreState == Panel_Score.ScoreState.Universal ) )
 			{
-				this.TitleText.text = Language.Get( STittle );
+				this.TitleText.text = Language.Get( title );
 				this.PlayTweens( this.PanelOpeningTweens, true );
 			}
 		}
 		else
 		{
-			if ( this.TitleText.text != Language.Get( STittle ) )
+			if ( this.TitleText.text != Language.Get( title ) )
 			{
-				this.TitleText.text = Language.Get( STittle );
+				this.TitleText.text = Language.Get( title );
 				this.PlayTweens( this.PanelOpeningTweens, true );
 			}
 		}
@@ -471,9 +466,9 @@ public class Panel_MenuHUD : Panel
 
 		if ( this.BackstageButton != null )
 		{
-			this.BackstageButton.SetActive( bStage );
+			this.BackstageButton.SetActive( backstage );
 
-			if ( bStage && changed )
+			if ( backstage && changed )
 			{
 				this.BackstageButton.GetComponent<UITweener>().ResetToBeginning();
 				this.BackstageButton.GetComponent<UITweener>().PlayForward();
@@ -724,12 +719,12 @@ public class Panel_MenuHUD : Panel
 
 			if ( !this.checkedForMoneyChangeAfterRun )
 			{
-				int playerMoney = GameController.Instance.GetPlayerGameCoins();
+				int runCoins = GameController.Instance.GetPlayerGameCoins();
 
 				// Coins earned in the run start a count-up from the pre-run value. counter starts
 				// at 0.5, so the visible count covers only the remaining part of time. The run
 				// coins are reset so the same coins are not counted twice.
-				if ( playerMoney > 0 )
+				if ( runCoins > 0 )
 				{
 					this.oldCoinValue = newCount;
 					this.counter = 0.5f;

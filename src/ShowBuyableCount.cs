@@ -84,7 +84,7 @@ public class ShowBuyableCount : MonoBehaviour {
         }
     }
 
-    //Enum for the special cases that cannot be raped from our dear database!
+    //Enum for the special cases that cannot be read from the database.
     public enum Source {
 		CustFaces,
 		CustHair,
@@ -159,27 +159,27 @@ public class ShowBuyableCount : MonoBehaviour {
         // -1 stands for the player's current coin total.
         if (compareValue == -1)
             compareValue = GameController.Instance.GetPlayerCoins();
-        int ret = 0;
+        int count = 0;
         List<DBItem> allItems = Utilities.GetCustomizationDBItems(GameController.Instance.GetPlayerGender());
         List<ShoppedItemClass> shoppedItems = GameController.Instance.GetSaveDataContainer().playerSaveData.shoppedItems;
 
         foreach (var current in allItems) {
             // find the respective shoppedItemClass for the DbItem
-            var s1 = shoppedItems.Find(x => x.code == current.code);
+            var shoppedItem = shoppedItems.Find(x => x.code == current.code);
             // Items with no save entry are not counted.
-            if (s1 == null) {
+            if (shoppedItem == null) {
                 continue;
             }
 
             //Item is not bought yet
-            if (s1.status != 1) { continue; }
+            if (shoppedItem.status != 1) { continue; }
 
             if (current.GetItemType().price > compareValue) { continue; }
 
-            ret++;
+            count++;
         }
 
-        return ret;
+        return count;
     }
 
     private static int GetAmountOfBuyableUpgrades()

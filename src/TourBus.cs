@@ -68,12 +68,12 @@ public class TourBus : MonoBehaviour {
     public void SeedConnectionList()
     {
         connectionList.Clear();
-        List<DBItem> continentLevels = DB.instance.GetCategory(4).getItemsFromSubCategory(WorldMapController.Instance.GetActiveContinent().ID);
+        List<DBItem> continentLevels = DB.instance.GetCategory((int)Categories.LEVELS).getItemsFromSubCategory(WorldMapController.Instance.GetActiveContinent().ID);
         foreach(DBItem item in continentLevels)
         {
-            var ld = item.GetItemType().levelRequirement;
+            var levelRequirement = item.GetItemType().levelRequirement;
             
-            string[] split = ld.Split(',');
+            string[] split = levelRequirement.Split(',');
             for (int i = 0; i < split.Length; i++)
             {
                 if(split[i] == string.Empty)

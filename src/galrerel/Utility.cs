@@ -21,11 +21,11 @@ public class Utility
   /// </summary>
   public static int GetIntegerProperty( string propertyName, Dictionary< string, string > data, int defaultValue )
   {
-    string protocolString = GetStringProperty( propertyName, data, null );
-    if ( protocolString == null ) return defaultValue;
+    string stringValue = GetStringProperty( propertyName, data, null );
+    if ( stringValue == null ) return defaultValue;
     int intValue = 0;
     try {
-      intValue = Convert.ToInt32( protocolString );
+      intValue = Convert.ToInt32( stringValue );
     }
     catch ( Exception ) {
       intValue = defaultValue;
@@ -35,11 +35,11 @@ public class Utility
 
   public static float GetFloatProperty( string propertyName, Dictionary< string, string > data, float defaultValue )
   {
-    string protocolString = GetStringProperty( propertyName, data, null );
-    if ( protocolString == null ) return defaultValue;
+    string stringValue = GetStringProperty( propertyName, data, null );
+    if ( stringValue == null ) return defaultValue;
     float floatValue = 0.0f;
     try {
-      floatValue = Convert.ToSingle( protocolString, System.Globalization.CultureInfo.InvariantCulture );
+      floatValue = Convert.ToSingle( stringValue, System.Globalization.CultureInfo.InvariantCulture );
     }
     catch ( Exception ) {
       floatValue = defaultValue;
@@ -53,11 +53,11 @@ public class Utility
   /// </summary>
   public static bool GetBooleanProperty( string propertyName, Dictionary< string, string > data, bool defaultValue )
   {
-    string protocolString = GetStringProperty( propertyName, data, null );
-    if ( protocolString == null ) return defaultValue;
+    string stringValue = GetStringProperty( propertyName, data, null );
+    if ( stringValue == null ) return defaultValue;
     bool boolValue = false;
     try {
-      boolValue = Convert.ToBoolean( protocolString );
+      boolValue = Convert.ToBoolean( stringValue );
     }
     catch ( Exception ) {
       boolValue = defaultValue;
