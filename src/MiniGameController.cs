@@ -531,29 +531,29 @@ public class MiniGameController : MonoBehaviour {
 		private void BreakString() {
 				// The penalty equals one hit's share. With the first layer earned, the gauge never
 				// drops to 50 or below, so the layer cannot be lost through the gauge.
-				float cachedPercentage = gauge.GetPercentage() - (100.0f / maxCoins);
-				if((glow1.enabled && cachedPercentage > 50.0f) || !glow1.enabled ){
-						gauge.SetPercentage(cachedPercentage);
+				float reducedPercentage = gauge.GetPercentage() - (100.0f / maxCoins);
+				if((glow1.enabled && reducedPercentage > 50.0f) || !glow1.enabled ){
+						gauge.SetPercentage(reducedPercentage);
 				}
 				// Misses within 0.3 s of the last broken string cost gauge but break nothing more.
 				if(brokenStringIndex < strings.Length && Time.time > lastFailTime + inputOffset){
 						lastFailTime = Time.time;
 						animatorLightning.SetTrigger("LightningTrigger");
-				GameObject tmpBrokenString = Instantiate(brokenStringObj, guitarNeckBegin.transform.position, Quaternion.identity) as GameObject;
+				GameObject brokenString = Instantiate(brokenStringObj, guitarNeckBegin.transform.position, Quaternion.identity) as GameObject;
 						
 						Transform currentString = strings[brokenStringIndex].transform;
 						// Strings 3 to 5 nest their ending under a pivot, and that pivot is
 						// flipped when the string breaks.
-						Transform StringEnding = brokenStringIndex > 2 ? currentString.Find("StringEndingPivot/StringEnding") : currentString.Find("StringEnding");
-						tmpBrokenString.transform.parent = currentString;
-						tmpBrokenString.transform.localPosition = new Vector3(tmpBrokenString.transform.localPosition.x, 0, 0);
-						tmpBrokenString.transform.localEulerAngles = Vector3.zero;
-						StringEnding.GetComponent<Animator>().enabled = true;
-						tmpBrokenString.transform.parent = StringEnding.GetComponent<MiniGameStringAttachPoint>().attach;
+						Transform stringEnding = brokenStringIndex > 2 ? currentString.Find("StringEndingPivot/StringEnding") : currentString.Find("StringEnding");
+						brokenString.transform.parent = currentString;
+						brokenString.transform.localPosition = new Vector3(brokenString.transform.localPosition.x, 0, 0);
+						brokenString.transform.localEulerAngles = Vector3.zero;
+						stringEnding.GetComponent<Animator>().enabled = true;
+						brokenString.transform.parent = stringEnding.GetComponent<MiniGameStringAttachPoint>().attach;
 						
 						
 						if(brokenStringIndex > 2){
-							StringEnding.parent.Rotate(new Vector3(0, 180f, 180f)); 
+							stringEnding.parent.Rotate(new Vector3(0, 180f, 180f)); 
 						}
 						
 						Destroy(currentString.Find("String").gameObject);
@@ -736,17 +736,17 @@ public class MiniGameController : MonoBehaviour {
 			gameState = GameState.GameOver;
 
 			// The gauge percentage doubles as the delay in seconds before the cheer plays.
-			float coinIncrementTime = gauge.GetPercentage();
+			float cheerDelay = gauge.GetPercentage();
 
 			StopPatternMusic(); 
 			StartCoroutine(GameController.Instance.AudioController.PlaySoundDelayed(SoundClip.CrowdAtmo, 0, MiniGameController.scaleTime));
 
 			if (this.layers == 1) {
-					StartCoroutine(GameController.Instance.AudioController.PlaySoundDelayed(SoundClip.CrowdCheer, 0, coinIncrementTime));
+					StartCoroutine(GameController.Instance.AudioController.PlaySoundDelayed(SoundClip.CrowdCheer, 0, cheerDelay));
 					GameController.Instance.TrackEvent ("MINIGAME", "SHIELD", "1");
 					
 			} else if (this.layers == 2) {
-					StartCoroutine(GameController.Instance.AudioController.PlaySoundDelayed(SoundClip.CrowdCheer, 0, coinIncrementTime));
+					StartCoroutine(GameController.Instance.AudioController.PlaySoundDelayed(SoundClip.CrowdCheer, 0, cheerDelay));
 					GameController.Instance.TrackEvent ("MINIGAME", "SHIELD", "2");
 			} else {
 				GameController.Instance.TrackEvent ("MINIGAME", "SHIELD", "0");

@@ -68,9 +68,9 @@ public class MiniGameHand : MonoBehaviour {
 		// The idle circular sway stops while the game is paused with a zero time scale.
 		if(Time.timeScale > 0.0f){
 			movementCounter += Time.deltaTime;
-			float m_x = moveAmplitude * Mathf.Cos(moveFrequency * movementCounter);
-			float m_y = moveAmplitude * Mathf.Sin(moveFrequency * movementCounter);
-			transform.localPosition += new Vector3(m_x, m_y, 0f);
+			float offsetX = moveAmplitude * Mathf.Cos(moveFrequency * movementCounter);
+			float offsetY = moveAmplitude * Mathf.Sin(moveFrequency * movementCounter);
+			transform.localPosition += new Vector3(offsetX, offsetY, 0f);
 		}
 	}
 }

@@ -3,24 +3,22 @@ using System;
 
 public class MiniGameLineSpawner : MonoBehaviour {
 	
-	private UnityEngine.Object strokObj;
+	private UnityEngine.Object strokePrefab;
 	
 	void Start() {
-		strokObj = Resources.Load("MiniGame/BGStroke");
+		strokePrefab = Resources.Load("MiniGame/BGStroke");
 		SpawnStrokes(50);
 	}
 	
 	void SpawnStrokes(int amount) {
-		float half = (amount / 2);
-		// Spawns the full amount, not half.
-		half = amount;
+		float count = amount;
 		
-		for (int j = 0; j < half; j++) {
-			GameObject strokeBg = Instantiate(strokObj) as GameObject;
+		for (int j = 0; j < count; j++) {
+			GameObject strokeBg = Instantiate(strokePrefab) as GameObject;
 			strokeBg.transform.parent = transform;
-			// Dividing by the float half gives even steps: 50 strokes spaced 0.2 apart, from y
+			// Dividing by the float count gives even steps: 50 strokes spaced 0.2 apart, from y
 			// offset -6 up to 3.8.
-			strokeBg.transform.position = transform.position + new Vector3(4f, -6f + (j / half) * 10, 0f);
+			strokeBg.transform.position = transform.position + new Vector3(4f, -6f + (j / count) * 10, 0f);
 		}
 	}
 	

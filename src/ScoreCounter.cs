@@ -42,7 +42,7 @@ public class ScoreCounter : MonoBehaviour {
 		//all given instances are getting a number thats equal to the given position in "pref"
 		for(int i=0;i<pref.Count;i++){
 			//each iteration creates a list of x instantiations of one image 
-			var l_list=new List<NumberClass>();
+			var pool=new List<NumberClass>();
 			
 			//create this amount of instantiations
 			for(int x=0;x<digits;x++){
@@ -53,13 +53,13 @@ public class ScoreCounter : MonoBehaviour {
 				// space.
 				instance.transform.parent=parent;
 				NumberClass nc=new NumberClass(); nc.num=i; nc.trans=instance.transform;
-				l_list.Add(nc);
+				pool.Add(nc);
 				instance.SetActive(false);
 			}
-			NumberClass ncc = new NumberClass(); ncc.num=i; ncc.trans=pref[i];
-			l_list.Add(ncc);
+			NumberClass original = new NumberClass(); original.num=i; original.trans=pref[i];
+			pool.Add(original);
 			pref[i].gameObject.SetActive(false);
-			numbers.Add (i,l_list);
+			numbers.Add (i,pool);
 		}
 	}
 
@@ -75,10 +75,10 @@ public class ScoreCounter : MonoBehaviour {
 	private void WriteScore(int score){
 		
 		//get the digits of the score
-		int[] digits = digitArr(score);
+		int[] scoreDigits = digitArr(score);
 		
 		//reverse for easing going threw it
-		System.Array.Reverse (digits);
+		System.Array.Reverse (scoreDigits);
 		
 		//since the active numbers will be set =false first add them to the queue of the dict.
 		foreach(NumberClass nc in activeNumbers){
@@ -93,7 +93,7 @@ public class ScoreCounter : MonoBehaviour {
 		float xPos = 0;
 		
 		//iterate trough all digits of the score
-		foreach ( int num in digits) {
+		foreach ( int num in scoreDigits) {
 			//get the object from the queue
 			NumberClass current = numbers [num] [0];
 			numbers [num].RemoveAt (0);

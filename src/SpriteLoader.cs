@@ -10,18 +10,18 @@ public class SpriteLoader  {
 		public Sprite[] sprites;
 		public Dictionary<string,int> index = new Dictionary<string, int>();
 
-		// Tagasta kasutaja poolt takistab otsitava sprite
+		// Tagastab nime järgi otsitava sprite'i
 		public Sprite GetSprite(string name)
 		{
-			int value=0;
-			if(!index.TryGetValue(name, out value))
+			int spriteIndex=0;
+			if(!index.TryGetValue(name, out spriteIndex))
 			{
 				Debug.LogError("Key Not Found: "+name);
 				return null;
 			}
 			else
 			{
-				return sprites[value];
+				return sprites[spriteIndex];
 			}
 		}
 	}
@@ -48,20 +48,20 @@ public class SpriteLoader  {
 		if(pageName==null || spriteName==null)
 			return null;
 		
-		SpriteLoadInfo value = null;
-		if(spriteInfo.TryGetValue(pageName, out value))
-			return value.GetSprite(spriteName);
+		SpriteLoadInfo loadInfo = null;
+		if(spriteInfo.TryGetValue(pageName, out loadInfo))
+			return loadInfo.GetSprite(spriteName);
 		else
 		{
 			if(dontLoad)
 			{
-				Sprite [] arr = Resources.LoadAll<Sprite>("TexturePages/"+pageName);
+				Sprite [] pageSprites = Resources.LoadAll<Sprite>("TexturePages/"+pageName);
 
-				for(int i =0; i < arr.Length;i++)
+				for(int i =0; i < pageSprites.Length;i++)
 				{
-					if(arr[i].name.Split('.')[0] == spriteName)
+					if(pageSprites[i].name.Split('.')[0] == spriteName)
 					{
-						return arr[i];
+						return pageSprites[i];
 					}
 				}
 
@@ -92,10 +92,10 @@ public class SpriteLoader  {
 
 		string pageName = item.GetItemType().spritePage;
 		string spriteName = item.GetItemType().spriteName;
-		SpriteLoadInfo value = null;
+		SpriteLoadInfo loadInfo = null;
 
-		if(spriteInfo.TryGetValue(pageName, out value))
-			return value.GetSprite(spriteName);
+		if(spriteInfo.TryGetValue(pageName, out loadInfo))
+			return loadInfo.GetSprite(spriteName);
 		else
 		{
 			AddNewPage(pageName);
@@ -113,14 +113,14 @@ public class SpriteLoader  {
 
 	public static void Flush()
 	{
-		foreach(KeyValuePair<string,SpriteLoadInfo> data in spriteInfo)
+		foreach(KeyValuePair<string,SpriteLoadInfo> page in spriteInfo)
 		{
-			foreach(Object obj in data.Value.sprites)
+			foreach(Object obj in page.Value.sprites)
 			{
 				Resources.UnloadAsset(obj);
 			}
 
-			data.Value.index.Clear();
+			page.Value.index.Clear();
 		}
 
 		spriteInfo.Clear();
@@ -135,17 +135,17 @@ public class SpriteLoader  {
 			return;
 		}	
 		
-		SpriteLoadInfo spl = new SpriteLoadInfo();
-		spl.sprites = Resources.LoadAll<Sprite>("TexturePages/"+pageName);
+		SpriteLoadInfo loadInfo = new SpriteLoadInfo();
+		loadInfo.sprites = Resources.LoadAll<Sprite>("TexturePages/"+pageName);
 
-		for(int i=0; i< spl.sprites.Length;i++)
+		for(int i=0; i< loadInfo.sprites.Length;i++)
 		{
-			if(spl.sprites[i].name == pageName)
+			if(loadInfo.sprites[i].name == pageName)
 				continue;
 
-			spl.index.Add(spl.sprites[i].name.Substring(0,spl.sprites[i].name.IndexOf(".")), i);
+			loadInfo.index.Add(loadInfo.sprites[i].name.Substring(0,loadInfo.sprites[i].name.IndexOf(".")), i);
 		}
 
-		spriteInfo.Add(pageName,spl);
+		spriteInfo.Add(pageName,loadInfo);
 	}
 }
