@@ -12,9 +12,6 @@ public class AnimatedAlpha : MonoBehaviour
 
 	[Range(0f, 1f)] public float alpha = 1f;
 
-	/// <summary>
-	/// Runs after animation each frame, so the animated alpha is pushed to the widget or panel.
-	/// </summary>
 	void OnEnable ()
 	{
 		mWidget = GetComponent<UIWidget>();
@@ -22,6 +19,9 @@ public class AnimatedAlpha : MonoBehaviour
 		LateUpdate();
 	}
 
+	/// <summary>
+	/// Runs after animation each frame, so the animated alpha is pushed to the widget or panel.
+	/// </summary>
 	void LateUpdate ()
 	{
 		if (mWidget != null) mWidget.alpha = alpha;

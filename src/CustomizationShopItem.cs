@@ -6,8 +6,7 @@ public class CustomizationShopItem : MonoBehaviour {
 	    // disable all gameobjects of this custimization item
 	    // that have a 2DSprite component which sprite is not set
 	    // (ignore self)
-	    UI2DSprite[] spr = GetComponentsInChildren<UI2DSprite>();
-	    foreach (UI2DSprite s in spr) {
+	    foreach (UI2DSprite s in GetComponentsInChildren<UI2DSprite>()) {
 	        // GetComponentsInChildren also returns this object's own sprite, which is skipped so
 	        // the item root never gets disabled.
 	        if (s.transform == transform)

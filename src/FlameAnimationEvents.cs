@@ -117,13 +117,13 @@ public class FlameAnimationEvents : MonoBehaviour
 		playerdead = true;
 	}
 	
-	void OnTriggerEnter2D (Collider2D myCollider) 
+	void OnTriggerEnter2D (Collider2D other) 
 	{
 		// A shut-down flame ignores the player, but a shockwave can still deactivate it again.
-		if(myCollider.CompareTag("Player") && !shutDown)
+		if(other.CompareTag("Player") && !shutDown)
 			Hit();
 		
-		if(myCollider.CompareTag("Shockwave"))
+		if(other.CompareTag("Shockwave"))
 			Deactivate();
 	}
 

@@ -84,14 +84,14 @@ public class Gap : MonoBehaviour
 					// Barrier scale comes from the support spacing times 0.625, plus a tenth of
 					// the camera's offset, as parallax. For example, spacing 4 with the camera 2
 					// to the right gives 0.15 + 2.5 + 0.2 = 2.85.
-					float newOne = 0.15f + ((frontSupportBack.localPosition.x - frontSupportFront.localPosition.x) * 0.625f);
-					newOne += (mainCam.position.x - frontSupportFront.position.x)/10;
-					frontBarrier.localScale = new Vector3(newOne, frontBarrier.localScale.y, frontBarrier.localScale.z);
+					float barrierScaleX = 0.15f + ((frontSupportBack.localPosition.x - frontSupportFront.localPosition.x) * 0.625f);
+					barrierScaleX += (mainCam.position.x - frontSupportFront.position.x)/10;
+					frontBarrier.localScale = new Vector3(barrierScaleX, frontBarrier.localScale.y, frontBarrier.localScale.z);
 				
 					// The back barrier uses a negative scale, mirroring the front one.
-					newOne = -0.15f - ((backSupportFront.localPosition.x - backSupportBack.localPosition.x) * 0.625f);
-					newOne += -0.15f + (mainCam.position.x - backSupportFront.position.x)/10;
-					backBarrier.localScale = new Vector3(newOne, backBarrier.localScale.y, backBarrier.localScale.z);
+					barrierScaleX = -0.15f - ((backSupportFront.localPosition.x - backSupportBack.localPosition.x) * 0.625f);
+					barrierScaleX += -0.15f + (mainCam.position.x - backSupportFront.position.x)/10;
+					backBarrier.localScale = new Vector3(barrierScaleX, backBarrier.localScale.y, backBarrier.localScale.z);
 					
 					// The floor quad is rebuilt from the support positions: z 0 is the near edge
 					// and z 2 is the far edge, with the far corners shifted 0.5 left.

@@ -34,7 +34,7 @@ public class Gear : SerializeLevelObject
         if (!init)
             Init();
 
-        int invert = counterClock ? -1 * dir : 1 * dir;
+        int invert = counterClock ? -dir : dir;
         transform.Rotate(Vector3.forward * invert * this.speed * speedMultiplier * Time.deltaTime);
     }
 

@@ -4,19 +4,19 @@ public class HighScoreSignSpawner : MonoBehaviour
 {
 	private ScrollController sCtrl;
 	private bool HsignSpawned = false;
+	private float ScoreSignOffset = 2.5f;
 	/// <summary>
 	/// meterToDist turns meters into world units, so 1 m equals 2.5 units.
 	/// </summary>
-	private float ScoreSignOffset = 2.5f;
     private readonly float meterToDist = 2.5f;
 
 	private float playerPosition;
 
-	private float ScreenSizeM;
 	/// <summary>
 	/// ScreenSizeM is 40% of the span from the player to the right camera edge plus the offset;
 	/// signs spawn 1.5 times that distance early.
 	/// </summary>
+	private float ScreenSizeM;
 	private float parallaxOffset = 3f; // extra distance to prevent sign from displaying early
 	private int nextDistanceValue;
 

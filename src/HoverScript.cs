@@ -36,7 +36,7 @@ public class HoverScript : MonoBehaviour
 	void Start()
 	{
 		if(RandomOffset)
-			floatingOffset = Random.Range(0, 45*(Mathf.PI/180));
+			floatingOffset = Random.Range(0, 45*Mathf.Deg2Rad);
 		myTransform = transform;
 		
 		//Find Parent to hover over 

@@ -52,8 +52,7 @@ public class ObjectSmashAway : MonoBehaviour {
 		
 		visible = false;
 		int count = 0;
-		SpriteRenderer[] renders = GetComponents<SpriteRenderer>();
-		foreach(var render in renders)
+		foreach(var render in GetComponents<SpriteRenderer>())
 		{
 			count++;
 			if(render.isVisible)
@@ -64,8 +63,7 @@ public class ObjectSmashAway : MonoBehaviour {
 		}
 		if(!visible)
 		{
-			MeshRenderer[] renders2 = GetComponents<MeshRenderer>();
-			foreach(var render in renders2)
+			foreach(var render in GetComponents<MeshRenderer>())
 			{
 				count++;
 				if(render.isVisible)
@@ -79,8 +77,7 @@ public class ObjectSmashAway : MonoBehaviour {
 		
 		if(!visible)
 		{
-			SpriteRenderer[] renders3 = GetComponentsInChildren<SpriteRenderer>();
-			foreach(var render in renders3)
+			foreach(var render in GetComponentsInChildren<SpriteRenderer>())
 			{
 				count++;
 			
@@ -93,8 +90,7 @@ public class ObjectSmashAway : MonoBehaviour {
 		}
 		if(!visible)
 		{
-			MeshRenderer[] renders4 = GetComponentsInChildren<MeshRenderer>();
-			foreach(var render in renders4)
+			foreach(var render in GetComponentsInChildren<MeshRenderer>())
 			{
 				count++;
 				if(render.isVisible)
@@ -157,7 +153,7 @@ public class ObjectSmashAway : MonoBehaviour {
 		if(rigid == null)
 		{
 			if(debug)
-			    Debug.Log("Shockwave: No RigiWdbody on object: " + transform.name + ", instantly removing asset scene");
+			    Debug.Log("Shockwave: No Rigidbody on object: " + transform.name + ", instantly removing asset scene");
 			rigid = hitObject.root.rigidbody2D;
 
 			if(rigid == null)

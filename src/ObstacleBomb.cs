@@ -3,13 +3,11 @@ using UnityEngine;
 
 /// <summary>
 /// Script handling bomb obstacle functionality, such as spinning, falling down and exploding
+/// under its own integrated gravity rather than the physics engine's; pooled, so OnEnable restores
+/// everything Explode turns off.
 /// </summary>
 public class ObstacleBomb : MonoBehaviour 
 {
-	/// <summary>
-	/// Bomb obstacle that spins and falls under its own integrated gravity rather than the physics
-	/// engine's; pooled, so OnEnable restores everything Explode turns off.
-	/// </summary>
 	const float GRAVITY = 9.81f;
 	SpriteRenderer glowRenderer;
 	Transform glow;
@@ -103,8 +101,7 @@ public class ObstacleBomb : MonoBehaviour
 
 		disabled = true;
 		
-		Transform expl = transform.Find("Explosion");
-		expl.gameObject.SetActive(true);
+		transform.Find("Explosion").gameObject.SetActive(true);
 	}
 	
 	public void SetVelocity(Vector2 velocity)

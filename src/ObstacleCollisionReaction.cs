@@ -10,7 +10,7 @@ public class ObstacleCollisionReaction : MonoBehaviour
 	public float wobbleAmplitude = 0.75f;
 	public float wobbleSpeed;
 
-	float value;
+	float wobbleOffset;
 	bool shake;
 	bool moveDir;
 	float xOffset;
@@ -39,7 +39,7 @@ public class ObstacleCollisionReaction : MonoBehaviour
 		if(shake)
 		{
 			DoShake();
-			ModifyVal();
+			UpdateWobble();
 		}
 
 
@@ -67,7 +67,7 @@ public class ObstacleCollisionReaction : MonoBehaviour
 			wobbleIntensity = 5;
 			wobbleAmplitude = 0.065f;
 			amp = 0.065f;
-			value = amp/2;
+			wobbleOffset = amp/2;
 			
 			xOffset = transform.localPosition.x;
 			
@@ -85,20 +85,20 @@ public class ObstacleCollisionReaction : MonoBehaviour
 
 	void DoShake()
 	{
-		transform.localPosition = new Vector2(value + xOffset, transform.localPosition.y);
+		transform.localPosition = new Vector2(wobbleOffset + xOffset, transform.localPosition.y);
 	}
 
-	void ModifyVal()
+	void UpdateWobble()
 	{
 		// Reverses direction at the current amplitude; speed and amplitude both shrink linearly
 		// over wobbleTime and are clamped at zero.
-		if(Mathf.Abs(value) >= amp)
+		if(Mathf.Abs(wobbleOffset) >= amp)
 		{
 			moveDir = !moveDir;
 		}
 		if(moveDir)
 		{
-			value += wobbleSpeed * Time.deltaTime;
+			wobbleOffset += wobbleSpeed * Time.deltaTime;
 			wobbleSpeed -= 0.5f * (Time.deltaTime/wobbleTime) * wobbleIntensity;
 			wobbleSpeed = Mathf.Max(0, wobbleSpeed);
 			
@@ -109,7 +109,7 @@ public class ObstacleCollisionReaction : MonoBehaviour
 		else
 		{
 
-			value -= wobbleSpeed * Time.deltaTime;
+			wobbleOffset -= wobbleSpeed * Time.deltaTime;
 			wobbleSpeed -= 0.5f * (Time.deltaTime/wobbleTime) * wobbleIntensity;
 			wobbleSpeed = Mathf.Max(0, wobbleSpeed);
 			
@@ -126,7 +126,7 @@ public class ObstacleCollisionReaction : MonoBehaviour
 		shake = false;
 		transform.localPosition = new Vector3(xOffset, transform.localPosition.y, transform.localPosition.z);
 		wobbleSpeed = wobbleIntensity;
-		value = wobbleAmplitude/2;
+		wobbleOffset = wobbleAmplitude/2;
 		amp = wobbleAmplitude;
 		moveDir = true;
 	}

@@ -175,10 +175,10 @@ public class ObstacleRope : MonoBehaviour
 				
 				// Each piece sits 0.275 units from the previous one along that piece's angle,
 				// which keeps the chain joined.
-				float sc = 0.275f;
+				float pieceSpacing = 0.275f;
 				
-				part.localPosition = new Vector3(prev.localPosition.x + Mathf.Cos(prevAngle * Mathf.Deg2Rad) * sc,
-				                                        prev.localPosition.y + Mathf.Sin(prevAngle * Mathf.Deg2Rad) * sc,
+				part.localPosition = new Vector3(prev.localPosition.x + Mathf.Cos(prevAngle * Mathf.Deg2Rad) * pieceSpacing,
+				                                        prev.localPosition.y + Mathf.Sin(prevAngle * Mathf.Deg2Rad) * pieceSpacing,
 				                                        prev.localPosition.z);
 			}
 		}

@@ -28,7 +28,7 @@ public class ScreenInfo : MonoBehaviour
 	public static float cameraRight=0;
 
 	private static Camera mainCam;
-	private float leftRightSubstraction;
+	private float leftRightSubtraction;
 	private float origXpos;
 
 	void Awake()
@@ -50,14 +50,14 @@ public class ScreenInfo : MonoBehaviour
 	{
 		if(mainCam != null)
 		{
-			leftRightSubstraction = mainCam.transform.position.x-origXpos;
+			leftRightSubtraction = mainCam.transform.position.x-origXpos;
 
 			float distance = 10f;
 
 			cameraBottom = mainCam.ViewportToWorldPoint(new Vector3(0,0,distance)).y;
 			cameraTop = mainCam.ViewportToWorldPoint(new Vector3(0,1,distance)).y;
-			cameraLeft = mainCam.ViewportToWorldPoint(new Vector3(0,0,distance)).x - leftRightSubstraction;
-			cameraRight =  mainCam.ViewportToWorldPoint(new Vector3(1,0,distance)).x - leftRightSubstraction;
+			cameraLeft = mainCam.ViewportToWorldPoint(new Vector3(0,0,distance)).x - leftRightSubtraction;
+			cameraRight =  mainCam.ViewportToWorldPoint(new Vector3(1,0,distance)).x - leftRightSubtraction;
 
 			screenWidth = cameraRight-cameraLeft;
 			screenHeight = cameraTop - cameraBottom;

@@ -9,7 +9,7 @@ using UnityEngine;
 
 public class SharkScript : MonoBehaviour 
 {
-	bool fix;
+	bool rotationLocked;
 
 	ScrollController sController;
 	void Start()
@@ -20,7 +20,7 @@ public class SharkScript : MonoBehaviour
 
 	void OnEnable()
 	{
-		fix = false;
+		rotationLocked = false;
 		rigidbody2D.isKinematic = true;
 		transform.localPosition = new Vector3(0,0,0);
 		transform.localEulerAngles = new Vector3(0,0,0);
@@ -41,9 +41,9 @@ public class SharkScript : MonoBehaviour
 			// contact with the crowd.
 			if(transform.localEulerAngles.z % 360 >= 180)
 			{
-				fix = true;
+				rotationLocked = true;
 			}
-			if(fix)
+			if(rotationLocked)
 			{
 				transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, 180);
 			}

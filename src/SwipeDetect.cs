@@ -28,10 +28,10 @@ public class SwipeDetect : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
-        Transform arrows = transform.parent.FindChild("Button_ArrowLeft");
+        Transform leftArrow = transform.parent.FindChild("Button_ArrowLeft");
         // The left arrow's screen position bounds the swipe area: a swipe counts only if it starts
         // right of and below this point.
-        anchorPosition = UICamera.mainCamera.WorldToScreenPoint(new Vector3(arrows.position.x, arrows.position.y, 0));
+        anchorPosition = UICamera.mainCamera.WorldToScreenPoint(new Vector3(leftArrow.position.x, leftArrow.position.y, 0));
     }
 	
 	// Update is called once per frame
