@@ -21,9 +21,9 @@ public class DB
 		DB db = new DB();
 		XmlDocument doc = new XmlDocument();
 		doc.LoadXml(Resources.Load<TextAsset>("Database").text);
-		foreach (XmlElement element in doc.DocumentElement.SelectNodes("category")) {
-			DBCategory category = new DBCategory(int.Parse(element.GetAttribute("id")));
-			foreach (XmlElement itemElement in element.SelectNodes("item")) {
+		foreach (XmlElement categoryElement in doc.DocumentElement.SelectNodes("category")) {
+			DBCategory category = new DBCategory(int.Parse(categoryElement.GetAttribute("id")));
+			foreach (XmlElement itemElement in categoryElement.SelectNodes("item")) {
 				DBItem item = (DBItem)Read(typeof(DBItem), itemElement);
 				DBItemTypeBase part = item.GetItemType();
 				if (part != null) {

@@ -135,9 +135,9 @@ public class GameController : MonoBehaviour {
 		DBItemTypeBase level = CurrentLevel.GetItemType();
 		ScrollController.SetScrollSpeed(level.scrollSpeed, false, true);
 		// The run starts on the ground, with the height collider on.
-		HeightColliders height = HeightCollider;
-		if (height != null)
-			height.SetColliderActive(true);
+		HeightColliders heightCollider = HeightCollider;
+		if (heightCollider != null)
+			heightCollider.SetColliderActive(true);
 		if (IsEndlessLevel()) {
 			LevelSaveData data = GetCurrentLevelData();
 			if (data.missions.Count == 0) {

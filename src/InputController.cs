@@ -53,12 +53,12 @@ public class InputController : MonoBehaviour {
 			if (!string.IsNullOrEmpty(names[i]))
 				id = i + 1;
 		}
-		string name = id == 0 ? "" : names[id - 1];
+		string padName = id == 0 ? "" : names[id - 1];
 		// Another pad in the same slot is a change too.
-		if (id != ActiveJoystickID || name != joystickName) {
+		if (id != ActiveJoystickID || padName != joystickName) {
 			ActiveJoystickID = id;
-			joystickName = name;
-			currentInput = id == 0 ? InputType.Touch : name.ToUpper().Contains("REMOTE") ? InputType.Remote : InputType.Gamepad;
+			joystickName = padName;
+			currentInput = id == 0 ? InputType.Touch : padName.ToUpper().Contains("REMOTE") ? InputType.Remote : InputType.Gamepad;
 			if (GPIconController.Instance != null)
 				GPIconController.Instance.InputModeChanged();
 		}

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// The customization shop: one category of items at a time in a grid the gamepad moves through. An item is

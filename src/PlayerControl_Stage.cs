@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// The player on the stage before the run.
 /// </summary>

@@ -5,7 +5,7 @@ public static class UpgradeContainer {
 
 	/// <summary>How many upgrades the player can afford now.</summary>
 	public static int BuyableCount () {
-		Panel_Upgrade upgrade = PanelsController.Instance.Upgrade;
-		return upgrade == null ? 0 : upgrade.GetAmountOfBuyableUpgrades(-1);
+		Panel_Upgrade panel = PanelsController.Instance.Upgrade;
+		return panel == null ? 0 : panel.GetAmountOfBuyableUpgrades(-1);
 	}
 }

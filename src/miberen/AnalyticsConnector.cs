@@ -1,5 +1,3 @@
-using galrerel;
-
 namespace miberen
 {
 public abstract class AnalyticsConnector : AbstractBackendConnector
